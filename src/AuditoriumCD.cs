@@ -34,7 +34,7 @@ public class AuditoriumCD : MonoBehaviour {
 
     void HandleWasAccepted(Container container)
     {
-        if (container.tagName == TagName.PocketCD || container.tagName == TagName.HandLeft || container.tagName == TagName.CharHandR)
+        if (container.tagName == TagName.PocketCD || container.tagName == TagName.CharHandL || container.tagName == TagName.CharHandR)
         {
             isOverContainer = true;
             pc.MainSprite.sprite = sprites[0];

@@ -49,6 +49,8 @@ namespace Zalmera
         /// </summary>
         IEnumerator BeginDay()
         {
+            // A newly opened calendar accepts one press.
+            wasClicked = false;
             SelectCurrentDay();
 
 
@@ -226,10 +228,6 @@ namespace Zalmera
                     break;
 
             }
-
-            // Clearing the guard before the close animation lets a later calendar accept a press
-            // again.
-            wasClicked = false;
 
             foreach (MenuLayout ml in menuLayouts)
                 ml.Hide();

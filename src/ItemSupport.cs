@@ -30,6 +30,17 @@ public class ItemSupport : MonoBehaviour {
 
     #endregion
 
+    /// <summary>
+    /// Distance from point to the rail between start and end; closest is the nearest rail point.
+    /// </summary>
+    public float FindDistanceToSegment(Vector3 point, out Vector3 closest)
+    {
+        Vector3 rail = end.position - start.position;
+        float t = rail.sqrMagnitude > 0 ? Mathf.Clamp01(Vector3.Dot(point - start.position, rail) / rail.sqrMagnitude) : 0;
+        closest = start.position + rail * t;
+        return Vector3.Distance(point, closest);
+    }
+
     #region Gizmos
 
     void OnDrawGizmos()

@@ -24,8 +24,8 @@ namespace Zalmera
 		
 		private void HandleRecive (PickController pc)
 		{
-			// KID and TEENBOY use the male loop; every other character type uses the female loop.
-			if(pc.GetComponent<CharController>().CharType == CharController.CharacterType.KID || pc.GetComponent<CharController>().CharType == CharController.CharacterType.TEENBOY)
+			// BOY and TEENBOY use the male loop; every other character type uses the female loop.
+			if(pc.GetComponent<CharController>().CharType == CharController.CharacterType.BOY || pc.GetComponent<CharController>().CharType == CharController.CharacterType.TEENBOY)
 			{
 				ac2.Volume = 1;
 			}

@@ -27,7 +27,7 @@ public class TableStickers : MonoBehaviour {
     void HandleWasAccepted(Container container)
     {
         // Resting on the wall table or a hand freezes physics and keeps the pressed sprite.
-        if (container.tagName == TagName.WallTable || container.tagName == TagName.HandLeft || container.tagName == TagName.CharHandR)
+        if (container.tagName == TagName.WallTable || container.tagName == TagName.CharHandL || container.tagName == TagName.CharHandR)
         {
             isOverContainer = true;
             pc.MainSprite.sprite = sprites[0];

@@ -41,6 +41,7 @@ namespace Zalmera
         LittleDrawer,
         Trambulin,
         PilonBall,
-        AuditoriomBoomBox
+        AuditoriomBoomBox,
+        Null
 	}
 }

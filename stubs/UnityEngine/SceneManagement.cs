@@ -1,0 +1,20 @@
+// Stand-in of the Unity engine: UnityEngine.SceneManagement over the scenes registered with Host.RegisterScene.
+namespace UnityEngine.SceneManagement
+{
+	public struct Scene
+	{
+		public string name { get; internal set; }
+
+		public int buildIndex { get; internal set; }
+	}
+
+	/// <summary>Loading destroys every object not kept by DontDestroyOnLoad and runs the scene's builder.</summary>
+	public static class SceneManager
+	{
+		public static void LoadScene(string sceneName) { Host.LoadScene(sceneName); }
+
+		public static void LoadScene(int sceneBuildIndex) { Host.LoadScene(sceneBuildIndex); }
+
+		public static Scene GetActiveScene() { return new Scene { name = Host.SceneName(Host.ActiveScene), buildIndex = Host.ActiveScene }; }
+	}
+}
