@@ -407,6 +407,7 @@ namespace Zalmera
             }
             transform.GetChild(0).localScale = new Vector3(1, 1, 1);
             transform.localScale = new Vector3(1, 1, 1.0f);
+            RefreshStance();
 
             // A kinematic figure only plays the drop sound when it is not inside a container.
             // Containers play their own sounds, for example for a hat or clothes.
