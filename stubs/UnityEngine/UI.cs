@@ -2,6 +2,7 @@
 namespace UnityEngine.UI
 {
 	/// <summary>Base of the UI graphics, placed by its RectTransform.</summary>
+	[RequireComponent(typeof(RectTransform))]
 	public class Graphic : Behaviour
 	{
 		public RectTransform rectTransform { get { return transform as RectTransform; } }

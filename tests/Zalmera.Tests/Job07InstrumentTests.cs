@@ -1,0 +1,161 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Zalmera.Tests
+{
+    public class Job07InstrumentTests
+    {
+        static readonly Vector2 Left = new Vector2(-0.7f, 0), Right = new Vector2(0.7f, 0), Slot = new Vector2(0, -0.75f);
+
+        /// <summary>A figure whose instrument slot sits clear of the other slots, at Slot.</summary>
+        static CharController Boy(CharController.CharacterType type = CharController.CharacterType.BOY, Vector2 at = default)
+        {
+            return House.Character("Boy", at, type, c => c.Instrument.container.transform.localPosition = new Vector3(0, -0.75f, 0));
+        }
+
+        static AudioController Ac(string clip)
+        {
+            return Object.FindObjectsOfType<AudioController>().First(a => a.SoundClip != null && a.SoundClip.name == clip);
+        }
+
+        [Fact]
+        public void DrumPlaysOnlyOnceItAndBothSticksAreHeld()
+        {
+            House.Start(() => Boy());
+            House.Clips("drums");
+            Drum drum = House.Prop("Drum", new Vector2(0, -3), null, go =>
+            {
+                Drum d = go.AddComponent<Drum>();
+                d.soundName = "drums";
+                d.sprites = new[] { House.Sprite(), House.Sprite() };
+                d.drum = go.GetComponentInChildren<SpriteRenderer>(true);
+                House.Child("Fx", go.transform, Vector3.zero).AddComponent<ParticleSystem>();
+            }).GetComponent<Drum>();
+            DrumStick l = House.Prop("StickL", new Vector2(-3, -2), null, go => go.AddComponent<DrumStick>(), 0.3f, 0.8f).GetComponent<DrumStick>();
+            DrumStick r = House.Prop("StickR", new Vector2(3, -2), null, go => go.AddComponent<DrumStick>(), 0.3f, 0.8f).GetComponent<DrumStick>();
+            drum.sticks = new[] { l, r };
+            l.drum = r.drum = drum;
+            l.stick = r;
+            r.stick = l;
+            Host.Step();
+            AudioController ac = Ac("drums");
+            GameObject fx = drum.GetComponentInChildren<ParticleSystem>(true).gameObject;
+
+            House.Drag(new Vector2(-3, -2), Left);
+            House.Drag(new Vector2(3, -2), Right);
+            Assert.False(ac.IsPlaying);
+            House.Drag(new Vector2(0, -3), Slot);
+            Assert.True(ac.IsPlaying && ac.Loop && fx.activeSelf);
+
+            House.Drag(new Vector2(0.6f, 0), new Vector2(3, -3));
+            Assert.False(ac.IsPlaying || fx.activeSelf);
+            House.Drag(Slot, new Vector2(0, -3));
+            House.Drag(new Vector2(0, -3.6f), Slot);
+            Assert.True(drum.accepted);
+            Assert.False(ac.IsPlaying);
+            House.Drag(new Vector2(3, -3), Right);
+            Assert.True(ac.IsPlaying && fx.activeSelf);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void XylophoneSendsItsSticksToTheHandsOnlyOnACharacter()
+        {
+            CharController boy = null;
+            Container shelf = null;
+            PickController cup = null;
+            Xylophone x = null;
+            House.Start(() =>
+            {
+                boy = Boy();
+                cup = House.Prop("Cup", Vector2.zero, boy.RightHand.container.transform, null, 0.3f, 0.3f);
+                shelf = House.Slot("Shelf", new Vector2(4, 2), TagName.WallTable, null, 5, null, 2, 1);
+                House.Prop("Xylophone", new Vector2(0, -3), null, go =>
+                {
+                    x = go.AddComponent<Xylophone>();
+                    x.stick_right = House.Child("SR", go.transform, new Vector3(0, -1, 0)).transform;
+                    x.stick_left = House.Child("SL", go.transform, new Vector3(0, -1, 0)).transform;
+                });
+            });
+
+            House.Drag(new Vector2(0, -3), new Vector2(4, 2));
+            Assert.Equal(shelf.transform, x.transform.parent);
+            Assert.True(x.stick_right.parent == x.transform && x.stick_left.parent == x.transform);
+            Assert.Equal(Vector3.one, x.transform.localScale);
+
+            House.Drag(new Vector2(4, 2), Slot);
+            Assert.Equal(boy.RightHand.container.transform, x.stick_right.parent);
+            Assert.Equal(boy.LeftHand.container.transform, x.stick_left.parent);
+            Assert.Equal(new Vector3(0.7f, 0.7f, 1), x.transform.localScale);
+            Assert.Null(cup.transform.parent);
+            Assert.False(cup.RigidbodyObj.isKinematic);
+
+            House.Drag(Slot, new Vector2(-4, -3));
+            Assert.True(x.stick_right.parent == x.transform && x.stick_left.parent == x.transform);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void CdInTheBoomBoxPlaysAndStopsWhenTakenOut()
+        {
+            House.Start();
+            House.Clips("song", "load cd into tape", "eject cd from tape");
+            House.Slot("BoomBox", new Vector2(3, 0), TagName.BoomBox, null, 5, c =>
+            {
+                c.gameObject.AddComponent<BoomBox>().speackerAnim = c.gameObject.AddComponent<Animator>();
+                c.gameObject.AddComponent<CDMachine>();
+            }, 2, 1);
+            PickController cd = House.Prop("CD", new Vector2(-3, 0), null, go => go.AddComponent<CD>().soundName = "song", 0.5f, 0.5f);
+            Host.Step();
+            AudioController song = cd.GetComponentInChildren<AudioController>();
+
+            House.Drag(new Vector2(-3, 0), new Vector2(3, 0));
+            Assert.True(Ac("load cd into tape").IsPlaying);
+            Assert.False(cd.BoxColliderObj.enabled);
+            Host.Run(1.1f);
+            Assert.True(cd.BoxColliderObj.enabled);
+            Assert.True(song.IsPlaying && song.Loop);
+
+            House.Drag(new Vector2(3.1f, 0.15f), new Vector2(-3, -2));
+            Assert.False(song.IsPlaying);
+            Assert.True(Ac("eject cd from tape").IsPlaying);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        /// <summary>A record plays only on a gramophone; the mic unmutes the voice of the figure at it.</summary>
+        [Fact]
+        public void RecordPlaysOnGramophoneAndMicSingsInTheHoldersVoice()
+        {
+            House.Start();
+            House.Clips("record", "singing_with_mic_-_fem_loop", "mic_singing_male_-_loop");
+            Container spot = House.Slot("MicSpot", new Vector2(3, 2), TagName.StandingArea);
+            House.Make("Mic", new Vector2(3, 3), null, go => go.AddComponent<Mic>().cont = spot);
+            CharController boy = Boy(CharController.CharacterType.TEENBOY, new Vector2(-3, 2));
+            House.Slot("Shelf", new Vector2(-3, -3), TagName.WallTable);
+            House.Slot("Gramophone", new Vector2(3, -3), TagName.Gramophone);
+            PickController record = House.Prop("Record", new Vector2(0, -3), null, go =>
+            {
+                go.AddComponent<Animator>();
+                go.AddComponent<RecordAnim>().audioName = "record";
+            }, 0.5f, 0.5f);
+            Host.Step();
+            AudioController music = Ac("record"), fem = Ac("singing_with_mic_-_fem_loop"), male = Ac("mic_singing_male_-_loop");
+            Animator anim = record.GetComponent<Animator>();
+
+            House.Drag(new Vector2(0, -3), new Vector2(-3, -3));
+            Assert.False(music.IsPlaying || anim.GetBool("Play"));
+            House.Drag(new Vector2(-3, -3), new Vector2(3, -3));
+            Assert.True(music.IsPlaying && anim.GetBool("Play"));
+            House.Drag(new Vector2(3, -3), new Vector2(0, -3));
+            Assert.False(music.IsPlaying || anim.GetBool("Play"));
+
+            House.Drag(new Vector2(-3, 2), new Vector2(3, 2));
+            Assert.Equal(spot.transform, boy.transform.parent);
+            Assert.Equal((1f, 0f), (male.Volume, fem.Volume));
+            House.Drag(new Vector2(3, 2), new Vector2(-2, 2));
+            Assert.Equal((0f, 0f), (male.Volume, fem.Volume));
+            Assert.Empty(Host.Exceptions);
+        }
+    }
+}
