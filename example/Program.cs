@@ -154,7 +154,7 @@ static class Program
 		slot.goToAnchorX = slot.goToAnchorY = true;
 		if (tag == TagName.CharOutfit)
 		{
-			slot.descardLastItem = true;
+			slot.AcceptMultipleObj = true;
 			go.AddComponent<OverriderSortOrder>().sortingOrder = 3;
 			go.AddComponent<Clothing>().removeAnim = false;
 		}

@@ -569,7 +569,7 @@ namespace Zalmera
             }
             if (c != null)
             {
-                if (c.tagName == TagName.SittingArea && !c.AcceptMultipleObj && c.transform.childCount == 0)
+                if (c.tagName == TagName.SittingArea && !c.AcceptMultipleObj && c.transform.childCount == 1)
                 {
                     ChangeStance(StanceTypes.SITTING);
                 }

@@ -32,7 +32,7 @@ namespace Zalmera
         public Transform heartsTransform;
 
         /// <summary>
-        /// Plays the sprite frames once, then resets the hearts to zero and saves.
+        /// Plays the sprite frames once, then resets the hearts to zero, shows it and saves.
         /// </summary>
         IEnumerator Animation()
         {
@@ -48,6 +48,7 @@ namespace Zalmera
             bubbles.Generate();
 
             GameManager.Instance.HeartsCollected = 0;
+            UpdateHearts();
             SaveManager.Instance.SaveGame();
             IsAnimating = false;
         }

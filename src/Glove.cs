@@ -45,7 +45,7 @@ public class Glove : MonoBehaviour
         cc = cnt.transform.parent.GetComponent<PickController>();
         // When the holding character is already seated, a right-hand glove takes the seated angle
         // of 55 degrees.
-        if (cc.transform.parent.GetComponent<Container>() != null && cc.transform.parent.GetComponent<Container>().tagName == TagName.SittingArea)
+        if (cc.transform.parent != null && cc.transform.parent.GetComponent<Container>() != null && cc.transform.parent.GetComponent<Container>().tagName == TagName.SittingArea)
         {
             print("IMI BAG PULA IN MATA");
             if (cnt.tagName == TagName.CharHandR)

@@ -100,7 +100,7 @@ public class GreenTrump : MonoBehaviour
 
         // A character already seated at acceptance needs the seated offset at once, since no
         // seating event will follow.
-        if (container.transform.parent.parent.GetComponent<Container>() != null && container.transform.parent.parent.GetComponent<Container>().tagName == TagName.SittingArea)
+        if (container.transform.parent.parent != null && container.transform.parent.parent.GetComponent<Container>() != null && container.transform.parent.parent.GetComponent<Container>().tagName == TagName.SittingArea)
         {
             if (transform.parent.name == "rHand")
             {

@@ -35,6 +35,7 @@ namespace Zalmera
         {
             EventsManager.Instance.OnCurrentPickedObj += Picked;
             EventsManager.Instance.OnCurrentReleasedObj += Released;
+            UpdateStarsAmmount();
         }
 
         public MenuLayout GetLayout(MenuLayout.LayoutType type)
@@ -79,9 +80,13 @@ namespace Zalmera
                 GetLayout(type).Show();
         }
 
+        /// <summary>
+        /// The bars of a hidden layout miss the balance changes, so opening it refreshes them.
+        /// </summary>
         public void PressedCharacters()
         {
             Toggle(MenuLayout.LayoutType.CharactersLayout);
+            LockChanged(false);
         }
 
         public void PressedClothes()

@@ -34,6 +34,7 @@ namespace Zalmera
 
 			else
 			{
+				CancelInvoke("PlayMic");
 				Off();
 				RecordedVoice.Stop();
 			}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections.Generic;
 
 namespace Zalmera
@@ -11,18 +10,18 @@ namespace Zalmera
 	/// </summary>
 	public class PickController : MonoBehaviour
 	{
-		public Action OnMouseDown;
-		public Action OnMouseUp;
-		public Action OnMouseDrag;
-		public Action OnMouseDragNoCollHit;
-		public Action OnSelfDestroy;
-		public Action<Container> OnMouseDragCollHit;
-		public Action<Container> OnMouseUpCollHit;
-		public Action<Container> OnWasAccepted;
-		public Action<Container> OnWasRemoved;
-		public Action<Container> OnWasDescarded;
-		public Action<Collision2D> OnHitGround;
-		public Action<Collider2D> OnGround;
+		public System.Action OnMouseDown;
+		public System.Action OnMouseUp;
+		public System.Action OnMouseDrag;
+		public System.Action OnMouseDragNoCollHit;
+		public System.Action OnSelfDestroy;
+		public System.Action<Container> OnMouseDragCollHit;
+		public System.Action<Container> OnMouseUpCollHit;
+		public System.Action<Container> OnWasAccepted;
+		public System.Action<Container> OnWasRemoved;
+		public System.Action<Container> OnWasDescarded;
+		public System.Action<Collision2D> OnHitGround;
+		public System.Action<Collider2D> OnGround;
 
 		[HideInInspector]
 		public Rigidbody2D RigidbodyObj;
@@ -152,9 +151,9 @@ namespace Zalmera
 		}
 
 		/// <summary>
-		/// A release. Over a container the item is offered to it; when not taken, it stays
-		/// kinematic only with an "L_FREEZE" collider under the base of its polygon collider and
-		/// gets back its own sorting. The release is reported after the item has landed.
+		/// A release. The item gets back its own sorting and, over a container, is offered to it;
+		/// when not taken, it stays kinematic only with an "L_FREEZE" collider under the base of its
+		/// polygon collider. The release is reported after the item has landed.
 		/// </summary>
 		public void MouseUp()
 		{
@@ -164,6 +163,7 @@ namespace Zalmera
 			if (!disableMove)
 			{
 				accepted = false;
+				SetSpritesSortingOrders();
 				Container container = ContainerUnderPointer();
 				if (container != null)
 				{
@@ -176,7 +176,6 @@ namespace Zalmera
 					Vector2 basePoint = (Vector2)PolyColliderObj.bounds.center - new Vector2(0f, PolyColliderObj.bounds.extents.y);
 					onFreezeLayer = Physics2D.OverlapPoint(basePoint, LayerMask.GetMask("L_FREEZE")) != null;
 					RigidbodyObj.isKinematic = onFreezeLayer;
-					SetSpritesSortingOrders();
 				}
 			}
 			EventsManager.Instance.TriggerCurrentReleasedObj(this);

@@ -217,14 +217,15 @@ namespace Zalmera.Tests
         }
 
         /// <summary>
-        /// A figure (1 x 2) with its eleven slots and an outfit slot that dresses it; setup adds the
-        /// rest (a visibility prefab, lock state) before it wakes.
+        /// A figure (1 x 2), drawn under what it holds, with its eleven slots and an outfit slot that
+        /// dresses it; setup adds the rest (a visibility prefab, lock state) before it wakes.
         /// </summary>
         public static CharController Character(string name, Vector2 pos, CharController.CharacterType type, Action<CharController> setup = null)
         {
             CharController ch = null;
             Prop(name, pos, null, go =>
             {
+                go.GetComponentInChildren<SpriteRenderer>(true).sortingOrder = 1;
                 go.AddComponent<MenuLockItem>();
                 ch = go.AddComponent<CharController>();
                 ch.CharType = type;
@@ -258,7 +259,7 @@ namespace Zalmera.Tests
             slot.goToAnchorY = true;
             if (tag == TagName.CharOutfit)
             {
-                slot.descardLastItem = true;
+                slot.AcceptMultipleObj = true;
                 go.AddComponent<OverriderSortOrder>().sortingOrder = 3;
                 go.AddComponent<Clothing>().removeAnim = false;
             }

@@ -7,19 +7,22 @@ namespace Zalmera.Tests
 {
     public class Job02CharacterTests
     {
-        /// <summary>A figure dragged into a bed sleeps; one dragged onto a chair sits, and stands again off it.</summary>
+        /// <summary>A figure on a chair at load sits; one dragged into a bed sleeps; one dragged onto a chair sits, and stands again off it.</summary>
         [Fact]
         public void FigureSitsOnChairAndSleepsInBed()
         {
             Container chair = null, bed = null;
-            CharController dad = null, girl = null;
+            CharController dad = null, girl = null, boy = null;
             House.Start(() =>
             {
                 chair = House.Slot("Chair", new Vector2(3, 0), TagName.SittingArea, null, 5, null, 2, 2);
+                Container armchair = House.Slot("Armchair", new Vector2(6, -3), TagName.SittingArea);
+                boy = House.Character("Boy", new Vector2(6, -3), T.BOY, ch => ch.transform.SetParent(armchair.transform));
                 bed = House.Slot("Bed", new Vector2(-4, -2), TagName.SleepingArea, null, 5, null, 3);
                 dad = House.Character("Dad", new Vector2(-2, 2), T.DAD);
                 girl = House.Character("Girl", new Vector2(-4, 2), T.GIRL);
             });
+            Assert.Equal(S.SITTING, boy.CurrentStance);
             House.Drag(new Vector2(-4, 2), new Vector2(-4, -2));
             Assert.True(girl.transform.parent == bed.transform && girl.CurrentStance == S.SLEEPING && girl.GetComponent<PickController>().MainSprite.sprite == girl.Sleeping);
             Assert.Equal(new Vector3(0.95f, 0, 0), girl.Hat.container.transform.localPosition);

@@ -10,11 +10,11 @@ namespace Zalmera.Tests
 
         static Vector2 Slot(CharController ch) => (Vector2)ch.Outfit.container.transform.position + new Vector2(0, -0.15f);
 
-        /// Outfits in slots at load worn or thrown out; a wrong fit thrown out folded; fits worn per type and size; a swap folds and drops the old one; sitting switches the look.
+        /// Outfits in slots at load worn or thrown out; a wrong fit thrown out folded, the worn one kept; fits worn per type and size; a swap folds and drops the old one; sitting switches the look.
         [Fact]
         public void OutfitsWornSwappedAndSeated()
         {
-            CharController mom = null, teen = null;
+            CharController mom = null, teen = null, dad = null;
             ClothSetup a = null, b = null, c = null, d = null, e = null;
             House.Start(() =>
             {
@@ -26,7 +26,8 @@ namespace Zalmera.Tests
                 b = House.Outfit("B", new Vector2(3, -2), T.MOM);
                 c = House.Outfit("C", new Vector2(0, -3), T.DAD);
                 d = House.Outfit("D", Vector2.zero, T.MOM);
-                d.transform.SetParent(House.Character("Dad", new Vector2(6, 2), T.DAD).Outfit.container.transform, false);
+                dad = House.Character("Dad", new Vector2(6, 2), T.DAD);
+                d.transform.SetParent(dad.Outfit.container.transform, false);
                 e = House.Outfit("E", Vector2.zero, T.TEENGIRL);
                 e.transform.SetParent(teen.Outfit.container.transform, false);
             });
@@ -40,6 +41,10 @@ namespace Zalmera.Tests
             Assert.Equal(c.Folded, Look(c));
             Assert.True(c.GetComponent<BoxCollider2D>().enabled);
             Assert.Equal(teen.Outfit.container.transform, e.transform.parent);
+            House.Drag(new Vector2(-5, 1.7f), Slot(dad));
+            House.Drag(new Vector2(6, 1.7f), Slot(dad));
+            Assert.Null(d.transform.parent);
+            Assert.Equal(dad.Outfit.container.transform, c.transform.parent);
 
             House.Drag(new Vector2(-3, -2), Slot(mom));
             Assert.Equal(mom.Outfit.container.transform, a.transform.parent);

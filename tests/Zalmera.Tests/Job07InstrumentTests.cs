@@ -123,7 +123,7 @@ namespace Zalmera.Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        /// <summary>A record plays only on a gramophone; the mic unmutes the voice of the figure at it.</summary>
+        /// <summary>A record plays only on a gramophone; the mic unmutes the voice of the figure at it; a second press on the recording mic stops it for good.</summary>
         [Fact]
         public void RecordPlaysOnGramophoneAndMicSingsInTheHoldersVoice()
         {
@@ -155,6 +155,37 @@ namespace Zalmera.Tests
             Assert.Equal((1f, 0f), (male.Volume, fem.Volume));
             House.Drag(new Vector2(3, 2), new Vector2(-2, 2));
             Assert.Equal((0f, 0f), (male.Volume, fem.Volume));
+
+            MicRec rec = House.Prop("MicRec", Vector2.zero, null, go =>
+            {
+                MicRec m = go.AddComponent<MicRec>();
+                m.MicOn = House.Child("On", go.transform, Vector3.zero);
+                m.MicOn.SetActive(false);
+                m.MicOff = House.Child("Off", go.transform, Vector3.zero);
+                m.RecordedVoice = go.AddComponent<AudioSource>();
+            }, 0.5f, 0.5f).GetComponent<MicRec>();
+            House.Tap(Vector2.zero);
+            Assert.True(rec.MicOn.activeSelf);
+            Host.Run(1f);
+            House.Tap(Vector2.zero);
+            Host.Run(2.5f);
+            Assert.False(rec.RecordedVoice.isPlaying || rec.MicOn.activeSelf);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        /// <summary>A glove and a trumpet given to a figure at the scene root take the pose of their hands.</summary>
+        [Fact]
+        public void GloveAndTrumpetInTheHandsOfAFreeFigure()
+        {
+            House.Start(() => Boy());
+            PickController glove = House.Prop("Glove", new Vector2(-3, -3), null, go => go.AddComponent<Glove>(), 0.3f, 0.3f);
+            GreenTrump trumpet = House.Prop("Trumpet", new Vector2(3, -3), null, go => go.AddComponent<GreenTrump>().particleEffects = go.AddComponent<ParticleSystem>(), 0.3f, 0.3f).GetComponent<GreenTrump>();
+            Host.Step();
+            House.Drag(new Vector2(-3, -3), Left);
+            House.Drag(new Vector2(3, -3), Right);
+            Assert.Equal(new Vector3(-1, 1, 1), glove.transform.GetChild(0).localScale);
+            Assert.Equal(new Vector3(-1, 1, 1), trumpet.transform.localScale);
+            Assert.True(trumpet.particleEffects.enableEmission);
             Assert.Empty(Host.Exceptions);
         }
     }

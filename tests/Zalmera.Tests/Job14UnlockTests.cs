@@ -7,12 +7,13 @@ namespace Zalmera.Tests
     {
         static readonly Vector2 Slot = new Vector2(-7.5f, 2.5f);
 
-        /// <summary>A locked figure (price 3) parked in the open characters menu.</summary>
-        static MenuLockItem Locked()
+        /// <summary>A locked figure (price 3) parked while the characters menu is closed, then stars earned and the menu opened.</summary>
+        static MenuLockItem Locked(int stars)
         {
             CharController kid = null;
             House.Start(() => kid = Job11MenuTests.Figure("Kid", new Vector2(20, 0), true));
             Host.Step(5);
+            GameManager.Instance.StarsColected = stars;
             House.Menu.PressedCharacters();
             Host.Step();
             Assert.Equal(House.Slot0, kid.transform.parent);
@@ -38,15 +39,16 @@ namespace Zalmera.Tests
             }
         }
 
-        /// <summary>With enough stars a tap on the parked locked figure unlocks it and spends its price; then it can be dragged out.</summary>
+        /// <summary>The opened menu shows the price filled by the balance; with enough stars a tap on the parked locked figure unlocks it and spends its price; then it can be dragged out.</summary>
         [Fact]
         public void EnoughStarsUnlockAndSpend()
         {
-            MenuLockItem kid = Locked();
-            GameObject bar = House.Slot0.GetComponentInChildren<StarsBar>(true).gameObject;
+            MenuLockItem kid = Locked(5);
+            StarsBar stars = House.Slot0.GetComponentInChildren<StarsBar>(true);
+            GameObject bar = stars.gameObject;
             Assert.True(bar.activeSelf);
             Assert.Equal(3, bar.transform.childCount);
-            GameManager.Instance.StarsColected = 5;
+            Assert.True(stars.Effect.activeSelf && bar.transform.GetChild(2).GetChild(0).gameObject.activeSelf);
             House.Tap(Slot);
             Assert.False(kid.IsLocked);
             Assert.Equal(2, GameManager.Instance.StarsColected);
@@ -65,8 +67,7 @@ namespace Zalmera.Tests
         [InlineData(true, true, false)]
         public void TooFewStarsOfferPurchaseBehindSum(bool right, bool paid, bool stillLocked)
         {
-            MenuLockItem kid = Locked();
-            GameManager.Instance.StarsColected = 1;
+            MenuLockItem kid = Locked(1);
             House.Drag(Slot, new Vector2(3, 2));
             Assert.Equal(House.Slot0, kid.transform.parent);
             Assert.True(House.Unlocker.transform.localScale == Vector3.one);

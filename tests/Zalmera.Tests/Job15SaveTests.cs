@@ -6,7 +6,7 @@ namespace Zalmera.Tests
 {
 	public class Job15SaveTests
 	{
-		/// <summary>All six counters saved by one game are back in a new game before the gift bar's Start reads them.</summary>
+		/// <summary>All six counters saved by one game are back in a new game before the gift bar and the menu show them.</summary>
 		[Fact]
 		public void CountersSavedAreReadBackByANewGame()
 		{
@@ -24,6 +24,7 @@ namespace Zalmera.Tests
 			Assert.Equal(new[] { 3, 11, 1, 4, 5, 6 }, new[] { gm.HeartsCollected, gm.StarsColected, gm.IAPCollected, gm.CurrentDay, gm.LastDay, gm.LastRecivied });
 			Assert.True(House.Bar.heartsTransform.GetChild(2).GetComponent<Image>().enabled);
 			Assert.False(House.Bar.heartsTransform.GetChild(3).GetComponent<Image>().enabled);
+			Assert.Equal("11", House.Menu.StarsText.text);
 			Assert.Empty(Host.Exceptions);
 		}
 	}
