@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Zalmera
@@ -20,13 +19,13 @@ namespace Zalmera
             }
         }
 
-        public Action<Scene.Type> OnLoadScene;
-        public Action OnClickGiftBox;
-        public Action OnShowHeartsMenu;
-        public Action<PickController> OnCurrentPickedObj;
-        public Action<PickController> OnCurrentReleasedObj;
-        public Action<bool> OnCharacterDragState;
-        public Action<GameObject> OnItemLockStateChanged;
+        public System.Action<Scene.Type> OnLoadScene;
+        public System.Action OnClickGiftBox;
+        public System.Action OnShowHeartsMenu;
+        public System.Action<PickController> OnCurrentPickedObj;
+        public System.Action<PickController> OnCurrentReleasedObj;
+        public System.Action<bool> OnCharacterDragState;
+        public System.Action<GameObject> OnItemLockStateChanged;
 
         public void TriggerLoadScene(Scene.Type type)
         {
@@ -57,11 +56,11 @@ namespace Zalmera
         /// This instance outlives a scene reload, and some scripts never unsubscribe: handlers of
         /// destroyed objects are skipped.
         /// </summary>
-        static void Raise<T>(Action<T> handlers, T arg)
+        static void Raise<T>(System.Action<T> handlers, T arg)
         {
             if (handlers == null)
                 return;
-            foreach (Action<T> handler in handlers.GetInvocationList())
+            foreach (System.Action<T> handler in handlers.GetInvocationList())
             {
                 if (!(handler.Target is UnityEngine.Object) || (UnityEngine.Object)handler.Target != null)
                     handler(arg);

@@ -60,8 +60,14 @@ namespace Zalmera
             if (slots.Contains(go.transform.parent))
                 return go.transform.parent;
             foreach (Transform slot in slots)
-                if (!layoutItems.Exists(item => item.transform.parent == slot))
+            {
+                bool taken = false;
+                foreach (GameObject item in layoutItems)
+                    if (item.transform.parent == slot)
+                        taken = true;
+                if (!taken)
                     return slot;
+            }
             return null;
         }
     }

@@ -10,7 +10,7 @@ namespace Zalmera
     {
         public static SaveManager Instance;
 
-        const string Key = "SaveGame";
+        static string Key = "SaveGame";
 
         void Awake()
         {
@@ -20,15 +20,13 @@ namespace Zalmera
         public void SaveGame()
         {
             GameManager gm = GameManager.Instance;
-            SaveData data = new SaveData
-            {
-                HeartsCollected = gm.HeartsCollected,
-                StarsColected = gm.StarsColected,
-                IAPCollected = gm.IAPCollected,
-                CurrentDay = gm.CurrentDay,
-                LastDay = gm.LastDay,
-                LastRecivied = gm.LastRecivied
-            };
+            SaveData data = new SaveData();
+            data.HeartsCollected = gm.HeartsCollected;
+            data.StarsColected = gm.StarsColected;
+            data.IAPCollected = gm.IAPCollected;
+            data.CurrentDay = gm.CurrentDay;
+            data.LastDay = gm.LastDay;
+            data.LastRecivied = gm.LastRecivied;
             PlayerPrefs.SetString(Key, Utils.Serialize(data));
             PlayerPrefs.Save();
         }
@@ -54,11 +52,17 @@ namespace Zalmera
     [DataContract]
     public class SaveData
     {
-        [DataMember] public int HeartsCollected;
-        [DataMember] public int StarsColected;
-        [DataMember] public int IAPCollected;
-        [DataMember] public int CurrentDay;
-        [DataMember] public int LastDay;
-        [DataMember] public int LastRecivied;
+        [DataMember]
+        public int HeartsCollected;
+        [DataMember]
+        public int StarsColected;
+        [DataMember]
+        public int IAPCollected;
+        [DataMember]
+        public int CurrentDay;
+        [DataMember]
+        public int LastDay;
+        [DataMember]
+        public int LastRecivied;
     }
 }

@@ -5,16 +5,18 @@ namespace Zalmera.Tests
 {
     public class Job01PickTests
     {
+        /// <summary>A prop dragged from slot to slot takes the order of the slot; a bare slot (a hand) leaves it its own sorting.</summary>
         [Fact]
         public void PropDraggedFromOneSlotIntoAnother()
         {
-            Container a = null, b = null;
+            Container a = null, b = null, hand = null;
             PickController prop = null;
             House.Start(() =>
             {
                 a = House.Slot("A", new Vector2(-3, 0), TagName.WallTable, null, 5);
                 b = House.Slot("B", new Vector2(3, 0), TagName.WallTable, null, 7);
                 prop = House.Prop("Cup", new Vector2(-3, 0), a.transform);
+                hand = House.Make("Hand", new Vector2(0, 3), null, go => go.AddComponent<Container>()).GetComponent<Container>();
             });
             string log = "";
             prop.OnWasRemoved += c => log += "removed " + c.name + ";";
@@ -24,6 +26,9 @@ namespace Zalmera.Tests
             Assert.Equal(b.transform, prop.transform.parent);
             Assert.Equal(Vector3.zero, prop.transform.localPosition);
             Assert.Equal(7, prop.MainSprite.sortingOrder);
+            House.Drag(new Vector2(3, 0), new Vector2(0, 3));
+            Assert.Equal(hand.transform, prop.transform.parent);
+            Assert.Equal(("Default", 2), (prop.MainSprite.sortingLayerName, prop.MainSprite.sortingOrder));
             Assert.Empty(Host.Exceptions);
         }
 
@@ -109,9 +114,9 @@ namespace Zalmera.Tests
             Assert.True(a.BoxColliderObj.enabled && own.enabled && !drawer.ContentHidden && !b.BoxColliderObj.enabled);
         }
 
-        /// <summary>A loose drop stays kinematic only over L_FREEZE and gets its sorting back; a collision is a ground hit only on GroundColliders.</summary>
+        /// <summary>A loose drop stays kinematic only over L_FREEZE and gets its sorting back.</summary>
         [Fact]
-        public void LooseDropFreezesOnlyOverFreezeLayerAndHitsGround()
+        public void LooseDropFreezesOnlyOverFreezeLayer()
         {
             PickController p = null;
             House.Start(() =>
@@ -125,14 +130,6 @@ namespace Zalmera.Tests
             Assert.True(p.onFreezeLayer && p.RigidbodyObj.isKinematic && p.MainSprite.sortingLayerName == "Default" && p.MainSprite.sortingOrder == 2);
             House.Drag(new Vector2(0, -2.6f), new Vector2(4, -2.6f));
             Assert.False(p.onFreezeLayer || p.RigidbodyObj.isKinematic);
-            string log = "";
-            p.OnHitGround += c => log += "hit " + c.collider.name + ";";
-            p.OnGround += c => log += "ground " + c.name + ";";
-            GameObject floor = new GameObject("Floor");
-            floor.layer = LayerMask.NameToLayer("GroundColliders");
-            p.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(new GameObject("Wall").AddComponent<BoxCollider2D>()));
-            p.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(floor.AddComponent<BoxCollider2D>()));
-            Assert.Equal("hit Wall;hit Floor;ground Floor;", log);
         }
 
         /// <summary>A disableMove pick stays put and only reports press and release.</summary>

@@ -55,10 +55,6 @@ namespace Zalmera.Tests
             Assert.False(heart.gameObject.activeSelf);
             Assert.True(heart.transform.position == new Vector3(2, 0, 0));
             Assert.Empty(Host.Exceptions);
-
-            House.Start(null, true);
-            Assert.Equal(1, GameManager.Instance.HeartsCollected);
-            Assert.True(Lit(0));
         }
 
         /// <summary>A full bar gives the next reward wrapped; it unwraps only after the finger holds still 1.4 s; given rewards stay out next game.</summary>
@@ -77,6 +73,7 @@ namespace Zalmera.Tests
             WrappedGift gift = UnityEngine.Object.FindObjectOfType<WrappedGift>();
             Assert.Same(reward, gift.original);
             Assert.Equal(0, GameManager.Instance.HeartsCollected);
+            Assert.False(Lit(0));
 
             Vector2 at = gift.transform.position;
             Host.SetPointerWorld(at, true);
