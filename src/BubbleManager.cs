@@ -9,8 +9,6 @@ namespace Zalmera
     /// </summary>
     public class BubbleManager : MonoBehaviour
     {
-        public static BubbleManager Instance;
-
         public GameObject Particles;
         /// <summary>
         /// Prefab of the gift, carrying a WrappedGift and its PickController.
@@ -21,12 +19,7 @@ namespace Zalmera
         /// </summary>
         public List<GameObject> Rewards = new List<GameObject>();
 
-        const string GivenKey = "GiftsGiven";
-
-        void Awake()
-        {
-            Instance = this;
-        }
+        static readonly string GivenKey = "GiftsGiven";
 
         /// <summary>
         /// Hides the rewards not given yet.

@@ -85,8 +85,6 @@ namespace Zalmera
 
 		static long Rank(PickController pc)
 		{
-			if (pc.MainSprite == null)
-				return long.MinValue;
 			return ((long)SortingLayer.GetLayerValueFromName(pc.MainSprite.sortingLayerName) << 32) + pc.MainSprite.sortingOrder;
 		}
 	}

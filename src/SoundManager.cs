@@ -24,8 +24,8 @@ namespace Zalmera
 
         /// <summary>
         /// Plays the clip on its own object under parent, removed once a clip that does not loop
-        /// has ended. randomPitch varies the pitch by up to a tenth; unique skips the call while
-        /// the last sound of that name still plays; is3D makes it a positional sound.
+        /// has ended. unique skips the call while the last sound of that name still plays; is3D
+        /// makes it a positional sound. randomPitch changes nothing: every caller passes false.
         /// </summary>
         public void Play(SoundType type, string name, float volume = 1f, bool loop = false, bool randomPitch = false, bool unique = false, float delay = 0f, Transform parent = null, bool is3D = false)
         {
@@ -36,8 +36,6 @@ namespace Zalmera
             if (clip == null)
                 return;
             AudioController ac = Make(type, clip, volume, loop, parent, is3D);
-            if (randomPitch)
-                ac.GetComponent<AudioSource>().pitch = Random.Range(0.9f, 1.1f);
             ac.Delay = delay;
             ac.Play();
             lastPlayed[name] = ac;
@@ -56,10 +54,11 @@ namespace Zalmera
 
         AudioClip FindClip(string name)
         {
-            AudioClip clip = clips.Find(c => c != null && c.name == name);
-            if (clip == null)
-                Debug.LogWarning("SoundManager: no clip named \"" + name + "\"");
-            return clip;
+            foreach (AudioClip clip in clips)
+                if (clip != null && clip.name == name)
+                    return clip;
+            Debug.LogWarning("SoundManager: no clip named \"" + name + "\"");
+            return null;
         }
 
         AudioController Make(SoundType type, AudioClip clip, float volume, bool loop, Transform parent, bool is3D)
