@@ -8,12 +8,8 @@ namespace UnityEngine.EventSystems
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-	/// <summary>Routes pointer events to UI objects; here it only names the sender of event data.</summary>
-	public class EventSystem : Behaviour { }
-
 	/// <summary>What a pointer event carries; the scripts read none of it.</summary>
 	public class PointerEventData
 	{
-		public PointerEventData(EventSystem eventSystem) { }
 	}
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
 		[NonSerialized] internal Transform m_Transform;
-		[NonSerialized] internal bool m_Active, m_IsPrefab, m_DontDestroy;
+		[NonSerialized] internal bool m_Active, m_IsPrefab;
 		public int layer;
 		public string tag = "Untagged";
 

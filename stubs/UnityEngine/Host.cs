@@ -73,12 +73,6 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 		}
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
-
 		/// <summary>Pointer in screen pixels and its button; a press or release shows in the next frame.</summary>
 		public static void SetPointer(Vector2 screenPixels, bool down)
 		{
@@ -126,11 +120,11 @@ namespace UnityEngine
 				LoadNow(index);
 		}
 
-		/// <summary>Destroys every scene object not kept by DontDestroyOnLoad, builds the scene, then wakes it.</summary>
+		/// <summary>Destroys every scene object, builds the scene, then wakes it.</summary>
 		static void LoadNow(int index)
 		{
 			foreach (GameObject go in Objects.ToArray())
-				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsPrefab && !go.m_DontDestroy)
+				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsPrefab)
 					DestroyNow(go);
 			ActiveScene = index;
 			s_Building = true;

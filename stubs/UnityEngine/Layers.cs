@@ -8,18 +8,20 @@ namespace UnityEngine
 	/// <summary>Layer and sorting-layer names read once from ProjectSettings/TagManager.asset.</summary>
 	static class TagManager
 	{
-		internal static readonly string[] Layers = new string[32];
-		internal static readonly List<SortingLayer> SortingLayers = new List<SortingLayer>();
+		static string[] s_Layers;
+		static List<SortingLayer> s_SortingLayers;
 
-		static TagManager()
+		internal static string[] Layers { get { Load(); return s_Layers; } }
+		internal static List<SortingLayer> SortingLayers { get { Load(); return s_SortingLayers; } }
+
+		/// <summary>Reads the file at first use, so that a missing file is reported as itself and not inside a TypeInitializationException.</summary>
+		static void Load()
 		{
-			string[] lines = Find();
-			if (lines == null)
-			{
-				Layers[0] = "Default"; Layers[1] = "TransparentFX"; Layers[2] = "Ignore Raycast"; Layers[4] = "Water"; Layers[5] = "UI";
-				SortingLayers.Add(new SortingLayer { name = "Default" });
+			if (s_Layers != null)
 				return;
-			}
+			string[] lines = Find();
+			string[] layers = new string[32];
+			List<SortingLayer> sortingLayers = new List<SortingLayer>();
 			string section = null;
 			int layer = 0;
 			foreach (string raw in lines)
@@ -31,27 +33,26 @@ namespace UnityEngine
 					continue;
 				}
 				if (section == "layers" && line.StartsWith("  -") && layer < 32)
-					Layers[layer++] = line.Substring(3).Trim();
+					layers[layer++] = line.Substring(3).Trim();
 				else if (section == "m_SortingLayers" && line.StartsWith("  - name:"))
-					SortingLayers.Add(new SortingLayer { name = line.Substring(9).Trim(), value = SortingLayers.Count });
-				else if (section == "m_SortingLayers" && line.Trim().StartsWith("uniqueID:") && SortingLayers.Count > 0)
-				{
-					SortingLayer s = SortingLayers[SortingLayers.Count - 1];
-					s.id = int.Parse(line.Trim().Substring(9).Trim());
-					SortingLayers[SortingLayers.Count - 1] = s;
-				}
+					sortingLayers.Add(new SortingLayer { name = line.Substring(9).Trim(), value = sortingLayers.Count });
 			}
+			s_SortingLayers = sortingLayers;
+			s_Layers = layers;
 		}
 
+		/// <summary>The file's lines, looked for in the working and base directories and their parents.</summary>
 		static string[] Find()
 		{
-			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			string[] starts = { Directory.GetCurrentDirectory(), AppContext.BaseDirectory };
+			foreach (string start in starts)
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
 					string f = Path.Combine(d.FullName, "ProjectSettings", "TagManager.asset");
 					if (File.Exists(f)) return File.ReadAllLines(f);
 				}
-			return null;
+			throw new FileNotFoundException("ProjectSettings/TagManager.asset not found in " + starts[0] + ", " + starts[1]
+				+ " or a folder above them; the engine stand-in reads the layer and sorting-layer names from it.", "ProjectSettings/TagManager.asset");
 		}
 	}
 
@@ -59,8 +60,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		int m_Mask;
-
-		public int value { get => m_Mask; set => m_Mask = value; }
 
 		public static implicit operator int(LayerMask mask) => mask.m_Mask;
 		public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
@@ -89,29 +88,14 @@ namespace UnityEngine
 	/// <summary>A sorting layer; a higher value draws above a lower one.</summary>
 	public struct SortingLayer
 	{
-		public int id { get; internal set; }
 		public string name { get; internal set; }
 		public int value { get; internal set; }
-
-		public static SortingLayer[] layers => TagManager.SortingLayers.ToArray();
 
 		/// <summary>The layer's place in the draw order (0 for an unknown name).</summary>
 		public static int GetLayerValueFromName(string name)
 		{
 			foreach (SortingLayer s in TagManager.SortingLayers) if (s.name == name) return s.value;
 			return 0;
-		}
-
-		public static int NameToID(string name)
-		{
-			foreach (SortingLayer s in TagManager.SortingLayers) if (s.name == name) return s.id;
-			return 0;
-		}
-
-		public static string IDToName(int id)
-		{
-			foreach (SortingLayer s in TagManager.SortingLayers) if (s.id == id) return s.name;
-			return null;
 		}
 	}
 }

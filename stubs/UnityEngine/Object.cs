@@ -39,16 +39,6 @@ namespace UnityEngine
 		/// <summary>Removes the object at the end of the frame in which t seconds have passed.</summary>
 		public static void Destroy(Object obj, float t = 0f) { Host.QueueDestroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
-
-		/// <summary>Keeps the object's root alive when another scene loads.</summary>
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null)
-				go.transform.root.gameObject.m_DontDestroy = true;
-		}
-
 		/// <summary>Components of type T on active scene objects.</summary>
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -57,41 +47,23 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
-		public static T Instantiate<T>(T original) where T : Object { return Clone(original, null, false, null, null); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Clone(original, parent, false, null, null); }
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return Clone(original, parent, worldPositionStays, null, null);
-		}
+		public static T Instantiate<T>(T original) where T : Object { return Clone(original, null, null); }
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return Clone(original, null, true, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return Clone(original, parent, true, position, rotation);
+			return Clone(original, position, rotation);
 		}
 
 		/// <summary>
 		/// Copies the original's whole GameObject hierarchy as Unity's serializer does; references to
-		/// objects inside it point at their clones. The clone wakes at once when it is active.
+		/// objects inside it point at their clones. The clone is a root, at position and rotation or
+		/// where the original is; it wakes at once when it is active.
 		/// </summary>
-		static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation) where T : Object
+		static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy.m_InstanceID = ++s_NextID;
-				copy.m_Name += "(Clone)";
-				return (T)copy;
-			}
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CloneTree(src, map);
 			foreach (var pair in map.ToArray())
@@ -99,19 +71,8 @@ namespace UnityEngine
 					CopyFields(pair.Key, pair.Value, map, 0);
 			root.m_Name = src.m_Name + "(Clone)";
 			Transform t = root.transform, s = src.transform;
-			if (position == null && parent != null && !worldStays)
-			{
-				t.m_LocalPosition = s.m_LocalPosition;
-				t.m_LocalRotation = s.m_LocalRotation;
-				t.SetParent(parent, false);
-			}
-			else
-			{
-				t.m_LocalPosition = position ?? s.position;
-				t.m_LocalRotation = rotation ?? s.rotation;
-				if (parent != null)
-					t.SetParent(parent, true);
-			}
+			t.m_LocalPosition = position ?? s.position;
+			t.m_LocalRotation = rotation ?? s.rotation;
 			root.m_Active = src.m_Active;
 			if (root.activeInHierarchy)
 				Host.Activate(root);
@@ -208,13 +169,6 @@ namespace UnityEngine
 				foreach (object e in list)
 					if (!(e is Delegate))
 						r.Add(CloneValue(e, map, depth + 1));
-				return r;
-			}
-			if (v is IDictionary dict)
-			{
-				var r = (IDictionary)Activator.CreateInstance(t);
-				foreach (DictionaryEntry e in dict)
-					r[e.Key] = CloneValue(e.Value, map, depth + 1);
 				return r;
 			}
 			if (!Deep(t) || (t.IsValueType && t.Assembly == Engine))

@@ -37,8 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-
 		/// <summary>True when the world point lies inside the shape or on its outline.</summary>
 		public bool OverlapPoint(Vector2 point)
 		{
@@ -112,9 +110,7 @@ namespace UnityEngine
 	{
 		public bool isKinematic;
 		public float mass = 1;
-		public float gravityScale = 1;
 		[NonSerialized] public Vector2 velocity;
-		[NonSerialized] public float angularVelocity;
 
 		/// <summary>The velocity change one fixed step (0.02 s) of the force gives.</summary>
 		public void AddForce(Vector2 force)
@@ -126,11 +122,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float distance;
-
-		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 
 		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
@@ -138,24 +130,19 @@ namespace UnityEngine
 	/// <summary>What OnCollisionEnter2D receives; the host makes one with the other collider and sends it.</summary>
 	public class Collision2D
 	{
-		public Collision2D(Collider2D collider, Vector2 relativeVelocity = default)
+		public Collision2D(Collider2D collider)
 		{
 			this.collider = collider;
-			this.relativeVelocity = relativeVelocity;
 		}
 
 		/// <summary>The other object's collider.</summary>
 		public Collider2D collider { get; }
-		public Vector2 relativeVelocity { get; }
-		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
 	}
 
 	/// <summary>Queries over the enabled colliders of active scene objects whose layer is in the mask.</summary>
 	public static class Physics2D
 	{
-		public const int AllLayers = -1;
 		public const int DefaultRaycastLayers = ~(1 << 2);
 
 		static IEnumerable<Collider2D> Colliders(int layerMask)
@@ -177,7 +164,7 @@ namespace UnityEngine
 			{
 				float d = dir == Vector2.zero ? (c.OverlapPoint(origin) ? 0 : -1) : c.RayDistance(origin, dir);
 				if (d >= 0 && d <= distance)
-					hits.Add(new RaycastHit2D { collider = c, point = origin + dir * d, distance = d });
+					hits.Add(new RaycastHit2D { collider = c, distance = d });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}

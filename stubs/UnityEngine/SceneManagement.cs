@@ -4,17 +4,13 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-
-		public int buildIndex { get; internal set; }
 	}
 
-	/// <summary>Loading destroys every object not kept by DontDestroyOnLoad and runs the scene's builder.</summary>
+	/// <summary>Loading destroys every scene object and runs the scene's builder.</summary>
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) { Host.LoadScene(sceneName); }
 
-		public static void LoadScene(int sceneBuildIndex) { Host.LoadScene(sceneBuildIndex); }
-
-		public static Scene GetActiveScene() { return new Scene { name = Host.SceneName(Host.ActiveScene), buildIndex = Host.ActiveScene }; }
+		public static Scene GetActiveScene() { return new Scene { name = Host.SceneName(Host.ActiveScene) }; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine: Screen, the window size (1280 x 720 unless Host.SetScreen changes it).
+// Stand-in of the Unity engine: Screen, the window size (1280 x 720).
 namespace UnityEngine
 {
 	public static class Screen
