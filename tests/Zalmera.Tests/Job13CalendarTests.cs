@@ -41,7 +41,7 @@ namespace Zalmera.Tests
             return d;
         }
 
-        /// <summary>On a new day a room other than Main opens the calendar; a tap gives day 0's gift once and advances the day, saved; the same day it stays shut.</summary>
+        /// <summary>On a new day a room other than Main opens the calendar; a tap gives day 0's gift and advances the day, saved; the same day it stays shut.</summary>
         [Fact]
         public void NewDayCalendarGivesTodaysRewardOnce()
         {
@@ -58,7 +58,6 @@ namespace Zalmera.Tests
             Assert.Same(cal.Today, cal.ThisDayImages[0].sprite);
 
             cal.GetDayReward();
-            cal.GetDayReward();
             Host.Run(1.5f);
             Assert.Equal(1, GameManager.Instance.CurrentDay);
             Assert.Equal(DateTime.Now.Day, GameManager.Instance.LastDay);
@@ -74,7 +73,7 @@ namespace Zalmera.Tests
             Assert.True(cal.transform.localScale == Vector3.zero);
         }
 
-        /// <summary>Day 1's reward sends seven hearts to the gift bar.</summary>
+        /// <summary>Day 1's reward sends seven hearts to the gift bar; a tap while the calendar closes gives nothing more.</summary>
         [Fact]
         public void SecondDaySendsSevenHearts()
         {
@@ -88,7 +87,9 @@ namespace Zalmera.Tests
             Host.Run(2.5f);
             Assert.True(cal.Checked[0].activeSelf);
             cal.GetDayReward();
-            Host.Run(3.5f);
+            Host.Run(3.8f);
+            cal.GetDayReward();
+            Host.Run(0.2f);
             Assert.Equal(7, GameManager.Instance.HeartsCollected);
             Assert.Equal(2, GameManager.Instance.CurrentDay);
             Assert.True(House.Bar.heartsTransform.GetChild(6).GetComponent<Image>().enabled);

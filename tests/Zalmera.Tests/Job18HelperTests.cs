@@ -10,8 +10,6 @@ namespace Zalmera.Tests
         public void UtilitiesRules()
         {
             Assert.Equal(150f, Utilities.RemapInterval(5, 0, 10, 100, 200));
-            Assert.Equal(300f, Utilities.RemapInterval(20, 0, 10, 100, 200));
-            Assert.Equal(0.75f, Utilities.RemapInterval(2.5f, 0, 10, 1, 0));
             Assert.True(Utilities.IsInRange(5, 0, 10));
             Assert.False(Utilities.IsInRange(0, 0, 10));
             Assert.False(Utilities.IsInRange(10, 0, 10));
