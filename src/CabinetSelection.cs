@@ -21,6 +21,7 @@ namespace Zalmera
         private Transform sprite;
         private int state;
         private bool isOpen;
+        private Coroutine rotating;
 
         // Use this for initialization
         void Start()
@@ -106,9 +107,9 @@ namespace Zalmera
             state %= rooms.Length;
 
             changeDoorState(false);
-            // StopCoroutine by name does not stop a coroutine started with an IEnumerator, so
-            // earlier rotations can keep running.
-            StopCoroutine("rotate");
+            // An earlier rotation still running is stopped, so only the newest one turns the sprite.
+            if (rotating != null)
+                StopCoroutine(rotating);
 
             float old;
             float next = state * rotation;
@@ -124,10 +125,10 @@ namespace Zalmera
                 old = (state - 1) * rotation;
             }
 
-            StartCoroutine(rotate(old, next));
+            rotating = StartCoroutine(rotate(old, next));
             StopCoroutine("delay");
             // The doors reopen 0.5 s later, after most of the rotation has played.
-            StartCoroutine(delay(.5f));
+            StartCoroutine("delay", .5f);
 
             Invoke("ChangeSt", .1f);
         }

@@ -385,6 +385,7 @@ namespace Zalmera
             {
                 if (MenuCanvas.Instance.AddIfOverUI(gameObject, MenuLayout.LayoutType.CharactersLayout, MenuOffset))
                 {
+                    transform.GetChild(0).localScale = new Vector3(1, 1, 1);
                     pc.RigidbodyObj.isKinematic = true;
                     return;
                 }

@@ -141,18 +141,21 @@ namespace Zalmera
 			else
 			{
 				// With no character, an outfit that is already held is folded and dropped, and the
-				// new one is not taken.
+				// new one takes its place.
 				if (current_outfit != null)
 				{
 					current_outfit.FoldedSetup(ren.sortingOrder);
+					container.Discard(current_outfit.GetComponent<PickController>());
 					if (removeAnim)
 					{
 						StartCoroutine(drop(current_outfit));
 					}
-				}else if (container.tagName != TagName.Mannequin)
+					current_outfit = null;
+				}
+				if (container.tagName != TagName.Mannequin)
                 {
 					current_outfit = new_outfit;
-					current_outfit.StandingSetup(ren.sortingOrder, character.CharType);
+					current_outfit.StandingSetup(ren.sortingOrder, CharController.CharacterType.TEENBOY);
 				}
 				else if (container.tagName == TagName.Mannequin)
 				{

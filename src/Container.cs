@@ -59,10 +59,10 @@ namespace Zalmera
 
 		public bool Disabled {
 			get {
-				return _coll.enabled;
+				return !_coll.enabled;
 			}
 			set {
-				_coll.enabled = value;
+				_coll.enabled = !value;
 			}
 		}
 
@@ -145,8 +145,7 @@ namespace Zalmera
 				Discard (lastPC);
 			}
 
-			// Only the most recent item is tracked; Discard and DestroyRecivedObj act on this one
-			// alone.
+			// Only the most recent item is tracked; Discard acts on this one alone.
 			lastPC = pc;
 
 			// Parent first, so the localPosition read below is in this slot's space.
@@ -203,7 +202,7 @@ namespace Zalmera
 			// Without animation the item is destroyed at once, after listeners and the sound have
 			// run.
 			if (destroyObj == true && moveAnimation == false) {                
-				DestroyRecivedObj ();
+				DestroyRecivedObj (lastPC);
 			}
 		}
 
@@ -279,7 +278,7 @@ namespace Zalmera
 		        objBoxColl.enabled = true;
 
 			if (destroyObj == true) {
-				DestroyRecivedObj ();               
+				DestroyRecivedObj (obj.GetComponent<PickController>());               
 			}
 
 			if (GetComponent<SpriteRenderer> () != null) {
@@ -291,10 +290,11 @@ namespace Zalmera
 				OnReceivedAfterAnim(obj.GetComponent<PickController>());
 		}
 
-		void DestroyRecivedObj ()
+		void DestroyRecivedObj (PickController pc)
 		{
-			lastPC.SelfDestroy ();
-			lastPC = null;
+			pc.SelfDestroy ();
+			if (pc == lastPC)
+				lastPC = null;
 		}
 		List<BoxCollider2D> BoxCol2DList;
 		/// <summary>

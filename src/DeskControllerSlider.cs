@@ -37,10 +37,11 @@ public class DeskControllerSlider : MonoBehaviour {
 
 	public void HandleMouseUp()
 	{
-		// Clicks during a slide are ignored. Linked sliders toggle first, so two sliders listing
-		// each other would recurse until one is mid-transition.
+		// Clicks during a slide are ignored. Linked sliders toggle first; this one counts as
+		// sliding before it calls them, so two sliders listing each other toggle once each.
 		if (!isInTransition)
 		{
+			isInTransition = true;
 			foreach (DeskControllerSlider will in butts)
 			{
 				will.HandleMouseUp();

@@ -94,6 +94,7 @@ namespace Zalmera
 			if(charPC != null)
 			{
 				charPC.OnMouseDrag -= HandleOnCharDrageded;
+				charPC.OnMouseUp -= HandleOnCharUp;
 				MenuCanvas.Instance.MovedOnMenu -= HandleSlbz;
 				charPC.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleOnVis;
 			}
@@ -123,9 +124,11 @@ namespace Zalmera
 					ac.transform.position = Vector3.zero;
 
 					charPC.OnMouseDrag -= HandleOnCharDrageded;
+					charPC.OnMouseUp -= HandleOnCharUp;
 
 					charPC.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleOnVis;
 					MenuCanvas.Instance.MovedOnMenu -= HandleSlbz;
+					prvCont.OnDiscardObject -= HandleOnDiscardItem;
 
 					charPC = null;
 					prvCont = null;

@@ -18,6 +18,7 @@ public class Glove : MonoBehaviour
 	    GetComponent<PickController>().OnWasAccepted += handleWasAccepted; 
 	    GetComponent<PickController>().OnWasRemoved += handleWasRemoved;
         GetComponent<PickController>().OnMouseDown += click;
+        GetComponent<PickController>().OnWasDescarded += handleWasRemoved;
 	}
 	
 	void handleWasAccepted(Container cnt)
@@ -92,8 +93,7 @@ public class Glove : MonoBehaviour
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
         transform.GetChild(0).transform.localScale = new Vector3(1, 1, 1);
         transform.localScale = new Vector3(1, 1, 1);
-        // OnMouseDragNoCollHit stays subscribed here, so cc keeps calling HandleNoHit after
-        // removal.
+        cc.OnMouseDragNoCollHit -= HandleNoHit;
         cc.OnMouseDragCollHit -= HandleIsSitting;
         cc = null;
     }

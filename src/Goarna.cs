@@ -61,13 +61,15 @@ public class Goarna : MonoBehaviour
     {
         if (con.GetComponentInParent<CharController>() != null)
         {
+            // The previous character's visibility subscription is taken off before the new one is
+            // added; removal or discard takes off the last.
+            if (character != null)
+                character.visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleVisibility;
             character = con.GetComponentInParent<CharController>();
-            // Each mouse-up over a character adds another visibility subscription; removal or
-            // discard takes off one.
             character.visibilityObject.GetComponent<Visibiliti>().OnVisibility += HandleVisibility;
 
-            // GIRL, BOY and TEENBOY get maleVoice; every other type gets femaleVoice.
-            if (character.CharType == CharController.CharacterType.GIRL || character.CharType == CharController.CharacterType.BOY || character.CharType == CharController.CharacterType.TEENBOY)
+            // DAD, BOY and TEENBOY get maleVoice; every other type gets femaleVoice.
+            if (character.CharType == CharController.CharacterType.DAD || character.CharType == CharController.CharacterType.BOY || character.CharType == CharController.CharacterType.TEENBOY)
             {
                 selectedSound = maleVoice;
             }

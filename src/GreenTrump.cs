@@ -39,8 +39,8 @@ public class GreenTrump : MonoBehaviour
     }
 
     /// <summary>
-    /// Hover offsets come from the container's Unity tag, while acceptance uses the hand object's
-    /// name; both give the same offsets per hand.
+    /// Hover offsets come from the holding hand's Unity tag, while acceptance uses the hand
+    /// object's name; both give the same offsets per hand.
     /// </summary>
     private void HandleHover(Container cont)
     {
@@ -51,11 +51,11 @@ public class GreenTrump : MonoBehaviour
                 wasOver = true;
             }
 
-            if (cont.tag == "RightHand")
+            if (co.tag == "RightHand")
             {
                 transform.localPosition = new Vector3(0.089f, -0.3099f, transform.localPosition.z);
             }
-            else if(cont.tag == "LeftHand")
+            else if(co.tag == "LeftHand")
             {
                 transform.localPosition = new Vector3(-0.08f, 0.02999f, transform.localPosition.z);
             }
@@ -125,9 +125,8 @@ public class GreenTrump : MonoBehaviour
         {
             particleEffects.enableEmission = false;
             transform.localScale = Vector3.one;
-            // An all-zero quaternion is not a unit rotation; Unity's result for it is not defined
-            // here.
-            transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+            transform.rotation = Quaternion.identity;
+            HandleWasRemoved(co);
             co.OnDiscardObject -= HandleOndiscard;
             co = null;
         }
@@ -173,7 +172,7 @@ public class GreenTrump : MonoBehaviour
 
 		particleEffects.enableEmission = false;
 
-        transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+        transform.rotation = Quaternion.identity;
 
         if (co != null)
         {

@@ -49,11 +49,11 @@ namespace Zalmera
                 // accept first would throw here.
                 charPc.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility -= OnVisible;
                 charPc.OnMouseDrag -= HandleOnCharDrageded;
+            }
 
-                if (handsCont != null)
-                {
-                    handsCont.OnDiscardObject -= HandleOnDiscard;
-                }
+            if (handsCont != null)
+            {
+                handsCont.OnDiscardObject -= HandleOnDiscard;
             }
         }
 

@@ -163,6 +163,9 @@ namespace Zalmera
             stickContainer[0].eulerAngles = new Vector3(0,0,277.9f);
             stickContainer[1].eulerAngles = new Vector3(0,0,277.9f);
 
+            stickContainer[0].GetComponent<BoxCollider2D>().enabled = true;
+            stickContainer[1].GetComponent<BoxCollider2D>().enabled = true;
+
             stickContainer[0].GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName = "S_DRAG";
             stickContainer[1].GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName = "S_DRAG";
 

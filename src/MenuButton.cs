@@ -16,8 +16,7 @@ namespace Zalmera
         public ButtonType buttonType;
 
         /// <summary>
-        /// Only Reset and GoHome subscribe to scene changes; other types never unsubscribe because
-        /// they never subscribe.
+        /// Only Reset and GoHome subscribe to scene changes; OnDestroy unsubscribes.
         /// </summary>
         void Awake ()
         {
@@ -25,9 +24,14 @@ namespace Zalmera
                 EventsManager.Instance.OnLoadScene += SceneChanged;
         }
 
+        void OnDestroy ()
+        {
+            EventsManager.Instance.OnLoadScene -= SceneChanged;
+        }
+
         void SceneChanged(Scene.Type typ)
         {
-            // Checks for a destroyed object, since the handler is never removed from the event.
+            // Checks for a destroyed object.
             if (gameObject == null)
                 return;
             // In the main scene only Reset is shown; in other scenes only GoHome is shown.

@@ -29,6 +29,8 @@ public class Slider : MonoBehaviour {
     void HandleMouseDownPC()
     {
         container = null;
+        if (tPc != null)
+            tPc.OnMouseDown -= OnClickTrambulin;
     }
 
     void HandleOnMouseDown()

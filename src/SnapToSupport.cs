@@ -88,7 +88,7 @@ public class SnapToSupport : MonoBehaviour {
             // Snapping on release uses a fixed 0.4 radius, not Distance.
             if (closestDist < 0.4f)
             {
-                // The first snap comes from Start at scene load, so it plays no sound.
+                // Only a snap from Start at scene load plays no sound.
                 if (First)
                 {
 
@@ -168,6 +168,7 @@ public class SnapToSupport : MonoBehaviour {
         pc.OnMouseDown += Down;
         // Snaps hangers that start near a rail when the scene loads.
         OnMouseUpHandler();
+        First = false;
     }
 
     #endregion

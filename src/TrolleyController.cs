@@ -68,7 +68,7 @@ namespace Zalmera
             ac.Play();
 
             // Both checks can pass if propsStart <= auditoriumStart and x lies between them; the
-            // second call then stops the first coroutine by name.
+            // second call then stops the first coroutine.
             if (Trolley.transform.localPosition.x >= propsStart)
             {
                 goToPosition(propsStart , propsStop , auditoriumStart);
@@ -114,9 +114,12 @@ namespace Zalmera
         /// With the door closed the cart only nudges one unit (right from props, left from
         /// auditorium) and stops, and only when it sits exactly at from.
         /// </summary>
+        Coroutine nudge, ride;
+
         void goToPosition(float from, float to , float final)
         {
-            StopCoroutine("ItryToGo");
+            if (nudge != null)
+                StopCoroutine(nudge);
             
             if (!doorOpen())
             {
@@ -126,13 +129,14 @@ namespace Zalmera
                     k = -1f;
                 
                 if(Trolley.transform.localPosition.x == from)
-                    StartCoroutine(ItryToGo(Trolley.transform.localPosition.x , Trolley.transform.localPosition.x + k) );
+                    nudge = StartCoroutine(ItryToGo(Trolley.transform.localPosition.x , Trolley.transform.localPosition.x + k) );
                     
                 return;
             }
 
-            StopCoroutine("IgoToPosition");
-            StartCoroutine(IgoToPosition(Trolley.transform.localPosition.x , to, final));
+            if (ride != null)
+                StopCoroutine(ride);
+            ride = StartCoroutine(IgoToPosition(Trolley.transform.localPosition.x , to, final));
         }
 
         /// <summary>
@@ -144,15 +148,14 @@ namespace Zalmera
 
             var counter = 0f;
             Lever.transform.rotation = Quaternion.Euler(new Vector3(0 , 0 , rotation[state]));
-            // counter is clamped to 1, so the last frame lands exactly on to and the equality
-            // check breaks the loop.
+            // counter is clamped to 1, so the last frame lands on to and breaks the loop.
             while(counter <= 1)
             {
                 counter = Mathf.Clamp(counter + Time.deltaTime * speed , 0 , 1);
     
                 Trolley.transform.localPosition = new Vector3(Mathf.Lerp(from , to , counter) , height[state] , Trolley.transform.localPosition.z);
                 
-                if ( Trolley.transform.localPosition.x == to)
+                if (counter >= 1)
                 {
                     Lever.transform.rotation = Quaternion.Euler(new Vector3(0 , 0 , rotation[2]));
                     ac2.Stop();
@@ -205,7 +208,7 @@ namespace Zalmera
                 
                 Trolley.transform.localPosition = new Vector3(Mathf.Lerp(from , to , counter) , height[state] , Trolley.transform.localPosition.z);
                 
-                if ( Trolley.transform.localPosition.x == to)
+                if (counter >= 1)
                 {
                     // Flips 0 to 1 and 1 to 0 before the snap, so height and the scene target use
                     // the new side.

@@ -83,6 +83,7 @@ namespace Zalmera
 
         public void Hide()
         {
+            CancelInvoke("ShowOrHide");
             Camera.gameObject.SetActive(false);
             anim.Play("hide");
             anim.SetBool("isVisible", false);

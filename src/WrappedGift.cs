@@ -66,8 +66,8 @@ namespace Zalmera
 
                 Angle = UnityEngine.Random.Range(-2f, 2f);
                 // The random wobble of up to 2 degrees per frame snaps back to upright once the
-                // tilt leaves the 9-degree band.
-                if (transform.eulerAngles.z < 9f && transform.eulerAngles.z > -9f)
+                // tilt leaves the 9-degree band either way (eulerAngles reads 351 for -9).
+                if (transform.eulerAngles.z < 9f || transform.eulerAngles.z > 351f)
                     transform.Rotate(0, 0, Angle);
                 else
                     transform.localRotation = Quaternion.identity;

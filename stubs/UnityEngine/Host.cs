@@ -321,7 +321,7 @@ namespace UnityEngine
 					Finish(c);
 		}
 
-		static void Finish(Coroutine c)
+		internal static void Finish(Coroutine c)
 		{
 			c.m_Done = true;
 			Coroutines.Remove(c);

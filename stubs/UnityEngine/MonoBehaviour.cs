@@ -39,6 +39,8 @@ namespace UnityEngine
 		/// <summary>Stops only the coroutines that were started by this name.</summary>
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
 
+		public void StopCoroutine(Coroutine routine) { Host.Finish(routine); }
+
 		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
 
 		/// <summary>Calls the named method after time seconds.</summary>
