@@ -5,7 +5,7 @@ namespace Zalmera.Tests
 {
     public class Job01PickTests
     {
-        /// <summary>A prop dragged from slot to slot takes the order of the slot; a bare slot (a hand) leaves it its own sorting.</summary>
+        /// <summary>A prop dragged from slot to slot takes the order of the slot; a bare slot (a hand) leaves it its own sorting; a disabled slot takes nothing.</summary>
         [Fact]
         public void PropDraggedFromOneSlotIntoAnother()
         {
@@ -29,21 +29,29 @@ namespace Zalmera.Tests
             House.Drag(new Vector2(3, 0), new Vector2(0, 3));
             Assert.Equal(hand.transform, prop.transform.parent);
             Assert.Equal(("Default", 2), (prop.MainSprite.sortingLayerName, prop.MainSprite.sortingOrder));
+            b.Disabled = true;
+            House.Drag(new Vector2(0, 3), new Vector2(3, 0));
+            Assert.True(b.Disabled && prop.transform.parent == null);
+            b.Disabled = false;
+            House.Drag(new Vector2(3, 0), new Vector2(3, 0.2f));
+            Assert.True(!b.Disabled && prop.transform.parent == b.transform);
             Assert.Empty(Host.Exceptions);
         }
 
-        /// <summary>A full slot refuses; descardLastItem throws the old item out; destroyObj removes arrivals without content.</summary>
+        /// <summary>A full slot refuses; descardLastItem throws the old item out; destroyObj removes arrivals without content, each as it lands.</summary>
         [Fact]
         public void ReceiveRefusesReplacesAndDestroys()
         {
             Container full = null, swap = null, bin = null, binAnim = null;
-            PickController[] p = new PickController[7];
+            PickController[] p = new PickController[9];
             House.Start(() =>
             {
                 full = House.Slot("Full", new Vector2(-4, 2), TagName.WallTable);
                 swap = House.Slot("Swap", new Vector2(0, 2), TagName.WallTable, null, 5, s => s.descardLastItem = true);
                 bin = House.Slot("Bin", new Vector2(4, 2), TagName.WallTable, null, 5, s => s.destroyObj = true);
-                binAnim = House.Slot("BinAnim", new Vector2(4, -2), TagName.WallTable, null, 5, s => { s.destroyObj = true; s.moveAnimation = true; });
+                binAnim = House.Slot("BinAnim", new Vector2(4, -2), TagName.WallTable, null, 5, s => { s.destroyObj = true; s.moveAnimation = true; s.AcceptMultipleObj = true; });
+                p[7] = House.Prop("P7", new Vector2(-4, 0));
+                p[8] = House.Prop("P8", new Vector2(-2, 0));
                 for (int i = 0; i < 6; i++)
                     p[i] = House.Prop("P" + i, new Vector2(i - 4, -3));
                 p[6] = House.Prop("Bag", new Vector2(3, -3), null, go => House.Prop("In", new Vector2(3, -3), House.Slot("Pocket", new Vector2(3, -3), TagName.Null, go.transform).transform));
@@ -65,6 +73,11 @@ namespace Zalmera.Tests
             Assert.True(p[4] == null && p[6].transform.parent == null && p[5] != null);
             Host.Step(12);
             Assert.True(p[5] == null);
+            // The second lands while the first still flies in; each goes when it arrives.
+            House.Drag(new Vector2(-4, 0), new Vector2(4, -2));
+            House.Drag(new Vector2(-2, 0), new Vector2(4, -2));
+            Host.Step(12);
+            Assert.True(p[7] == null && p[8] == null);
             Assert.Empty(Host.Exceptions);
         }
 

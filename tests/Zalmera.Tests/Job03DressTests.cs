@@ -128,5 +128,26 @@ namespace Zalmera.Tests
             Assert.Equal(second, Shown());
             Assert.Empty(Host.Exceptions);
         }
+
+        /// An outfit slot standing alone, on no figure and no mannequin, takes an outfit and shows its standing look.
+        [Fact]
+        public void LoneOutfitSlotShowsStandingLook()
+        {
+            Container stand = null;
+            ClothSetup outfit = null;
+            House.Start(() =>
+            {
+                stand = House.Slot("Stand", new Vector2(-4, 0), TagName.CharOutfit, null, 5, s =>
+                {
+                    s.gameObject.AddComponent<OverriderSortOrder>();
+                    s.gameObject.AddComponent<Clothing>();
+                });
+                outfit = House.Outfit("Dress", new Vector2(0, -3), T.MOM);
+            });
+            House.Drag(new Vector2(0, -3), new Vector2(-4, 0));
+            Assert.Equal(stand.transform, outfit.transform.parent);
+            Assert.Equal(outfit.Standing[0], Look(outfit));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }

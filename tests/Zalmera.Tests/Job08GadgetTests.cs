@@ -98,43 +98,50 @@ namespace Zalmera.Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        /// <summary>With the door shut the cart only nudges; open, it rides (room locked) to the auditorium.</summary>
+        /// <summary>With the door shut the cart only nudges; open, it rides (room locked) to the auditorium; a click passing both side checks rides once.</summary>
         [Fact]
         public void TrolleyRidesToTheOtherRoomAndChangesTheScene()
         {
-            House.Start();
-            ScreenManager.Instance.GoToScene(Scene.Type.PropsRoom);
-            Transform room = House.Child("Backstage", null, new Vector3(20, 0, 0)).transform;
-            GameObject cart = House.Child("Cart", room, new Vector3(2, 0, 0));
-            GameObject mask = House.Child("Mask", room, Vector3.zero);
-            mask.SetActive(false);
+            GameObject cart = null, mask = null;
             ToggleAnimation[] doors = new ToggleAnimation[2];
-            for (int i = 0; i < 2; i++)
-                doors[i] = Fixed("Door" + i, new Vector2(16 - i * 2, -2), go =>
-                {
-                    ToggleAnimation t = go.AddComponent<ToggleAnimation>();
-                    t.AnimatinName1 = "open";
-                    t.AnimatinName2 = "close";
-                }, room).GetComponent<ToggleAnimation>();
-            BoxCollider2D lever = Fixed("Lever", new Vector2(23, -2), go =>
+            BoxCollider2D lever = null;
+            void Build(float propsStart, float propsStop, float auditoriumStart)
             {
-                TrolleyController tc = go.AddComponent<TrolleyController>();
-                tc.Trolley = cart;
-                tc.Lever = go;
-                tc.doorP = doors[0];
-                tc.doorA = doors[1];
-                tc.propsStart = 2;
-                tc.propsStop = 4;
-                tc.auditoriumStart = -2;
-                tc.auditoriumStop = -4;
-                tc.rotation = new float[] { 30, -30, 0 };
-                tc.height = new float[] { 0, 0.5f };
-                tc.mask1 = tc.mask2 = mask;
-                tc.buttonBox1 = tc.buttonBox2 = go.GetComponent<BoxCollider2D>();
-                tc.door1box = doors[0].GetComponent<BoxCollider2D>();
-                tc.door2box = doors[1].GetComponent<BoxCollider2D>();
-            }, room).GetComponent<BoxCollider2D>();
-            Host.Step();
+                House.Start();
+                ScreenManager.Instance.GoToScene(Scene.Type.PropsRoom);
+                Transform room = House.Child("Backstage", null, new Vector3(20, 0, 0)).transform;
+                cart = House.Child("Cart", room, new Vector3(2, 0, 0));
+                mask = House.Child("Mask", room, Vector3.zero);
+                mask.SetActive(false);
+                for (int i = 0; i < 2; i++)
+                    doors[i] = Fixed("Door" + i, new Vector2(16 - i * 2, -2), go =>
+                    {
+                        ToggleAnimation t = go.AddComponent<ToggleAnimation>();
+                        t.AnimatinName1 = "open";
+                        t.AnimatinName2 = "close";
+                    }, room).GetComponent<ToggleAnimation>();
+                lever = Fixed("Lever", new Vector2(23, -2), go =>
+                {
+                    TrolleyController tc = go.AddComponent<TrolleyController>();
+                    tc.Trolley = cart;
+                    tc.Lever = go;
+                    tc.doorP = doors[0];
+                    tc.doorA = doors[1];
+                    tc.propsStart = propsStart;
+                    tc.propsStop = propsStop;
+                    tc.auditoriumStart = auditoriumStart;
+                    tc.auditoriumStop = -4;
+                    tc.rotation = new float[] { 30, -30, 0 };
+                    tc.height = new float[] { 0, 0.5f };
+                    tc.mask1 = tc.mask2 = mask;
+                    tc.buttonBox1 = tc.buttonBox2 = go.GetComponent<BoxCollider2D>();
+                    tc.door1box = doors[0].GetComponent<BoxCollider2D>();
+                    tc.door2box = doors[1].GetComponent<BoxCollider2D>();
+                }, room).GetComponent<BoxCollider2D>();
+                Host.Step();
+            }
+            // 3 + (0.1f - 3) is not 0.1f in float.
+            Build(2, 0.1f, -2);
 
             House.Tap(new Vector2(23, -2));
             Host.Run(1.2f);
@@ -152,6 +159,40 @@ namespace Zalmera.Tests
             Assert.Equal(new Vector3(-2, 0.5f, 0), cart.transform.localPosition);
             Assert.False(mask.activeSelf);
             Assert.True(lever.enabled && doors[1].GetComponent<BoxCollider2D>().enabled);
+
+            // The cart at 2 passes both side checks (x >= 2 and x <= 3).
+            Build(2, 4, 3);
+            House.Tap(new Vector2(16, -2));
+            House.Tap(new Vector2(23, -2));
+            Host.Run(1.2f);
+            Assert.Equal(Scene.Type.Auditorium, ScreenManager.Instance.SelectedScene);
+            Assert.Equal(new Vector3(2, 0.5f, 0), cart.transform.localPosition);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        /// <summary>Two sliders listing each other both switch on from one tap and slide up with their lights.</summary>
+        [Fact]
+        public void LinkedSlidersToggleOnceEach()
+        {
+            House.Start();
+            DeskControllerSlider[] s = new DeskControllerSlider[2];
+            for (int i = 0; i < 2; i++)
+                s[i] = Fixed("Slider" + i, new Vector2(3 * i, 0), go =>
+                {
+                    DeskControllerSlider d = go.AddComponent<DeskControllerSlider>();
+                    d.sliderBtn = House.Child("Knob", go.transform, Vector3.zero);
+                    d.srLed = House.Child("Led", go.transform, Vector3.zero).AddComponent<SpriteRenderer>();
+                    d.srStageLight = House.Child("Light", go.transform, Vector3.zero).AddComponent<SpriteRenderer>();
+                    d.maxPos = Vector3.up;
+                }).GetComponent<DeskControllerSlider>();
+            s[0].butts = new[] { s[1] };
+            s[1].butts = new[] { s[0] };
+            Host.Step();
+
+            House.Tap(Vector2.zero);
+            Host.Run(1);
+            foreach (DeskControllerSlider d in s)
+                Assert.True(d.isOn && d.sliderBtn.transform.localPosition == Vector3.up && d.srLed.color.a == 1);
             Assert.Empty(Host.Exceptions);
         }
 

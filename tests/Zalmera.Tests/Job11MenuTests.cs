@@ -93,5 +93,23 @@ namespace Zalmera.Tests
             Assert.True(dad.gameObject.activeInHierarchy);
             Assert.Empty(Host.Exceptions);
         }
+
+        /// <summary>Hide drops the toggle that ShowOrHide set for 5 s later, so the panel stays hidden.</summary>
+        [Fact]
+        public void PanelHiddenEarlyStaysHidden()
+        {
+            House.Start();
+            UICharactersPanel panel = new GameObject("Panel").AddComponent<UICharactersPanel>();
+            panel.anim = panel.gameObject.AddComponent<Animator>();
+            panel.Camera = House.Child("PanelCamera", panel.transform, Vector3.zero).transform;
+            Host.Step();
+            panel.ShowOrHide();
+            Assert.True(panel.Camera.gameObject.activeSelf && panel.anim.GetBool("isVisible"));
+            Host.Run(2);
+            panel.Hide();
+            Host.Run(4);
+            Assert.False(panel.Camera.gameObject.activeSelf || panel.anim.GetBool("isVisible"));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }

@@ -5,7 +5,7 @@ namespace Zalmera.Tests
 {
 	public class Job16ResetTests
 	{
-		/// <summary>The Reset button puts a moved prop back in its first slot; saved counters stay and Reset shows again.</summary>
+		/// <summary>The Reset button puts a moved prop back in its first slot; saved counters stay and Reset shows again; the old button stops listening.</summary>
 		[Fact]
 		public void ResetButtonRestoresPropsAndKeepsCounters()
 		{
@@ -27,9 +27,11 @@ namespace Zalmera.Tests
 			GameManager.Instance.StarsColected = 7;
 			SaveManager.Instance.SaveGame();
 			PickController moved = cup;
+			MenuButton old = reset;
 			reset.OnPointerClick(null);
 			Host.Step(2);
 			Assert.True(moved == null);
+			Assert.DoesNotContain(EventsManager.Instance.OnLoadScene.GetInvocationList(), h => h.Target == (object)old);
 			Assert.Equal(a.transform, cup.transform.parent);
 			Assert.Equal(new Vector3(-3, 0, 0), cup.transform.position);
 			Assert.Equal(0, b.transform.childCount);
