@@ -8,10 +8,14 @@ namespace Zalmera.Tests
     {
         static readonly Vector2 Left = new Vector2(-0.7f, 0), Right = new Vector2(0.7f, 0), Slot = new Vector2(0, -0.75f);
 
-        /// <summary>A figure whose instrument slot sits clear of the other slots, at Slot.</summary>
+        /// <summary>A figure whose instrument slot sits clear of the other slots, at Slot, with a visibility object.</summary>
         static CharController Boy(CharController.CharacterType type = CharController.CharacterType.BOY, Vector2 at = default)
         {
-            return House.Character("Boy", at, type, c => c.Instrument.container.transform.localPosition = new Vector3(0, -0.75f, 0));
+            return House.Character("Boy", at, type, c =>
+            {
+                c.Instrument.container.transform.localPosition = new Vector3(0, -0.75f, 0);
+                (c.visibilityObject = House.Child("Vis", c.transform, Vector3.zero)).AddComponent<Visibiliti>();
+            });
         }
 
         static AudioController Ac(string clip)
@@ -56,6 +60,42 @@ namespace Zalmera.Tests
             Assert.False(ac.IsPlaying);
             House.Drag(new Vector2(3, -3), Right);
             Assert.True(ac.IsPlaying && fx.activeSelf);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        /// <summary>A drum kit worn by a figure throws out what its hands held, leaving a sound item passed on from them playing, and gives back pickable sticks when taken off.</summary>
+        [Fact]
+        public void DrumKitTakesTheHandsAndGivesBackItsSticks()
+        {
+            CharController a = null;
+            House.Start(() => { a = Boy(at: new Vector2(-3, 0)); Boy(at: new Vector2(3, 0)); });
+            House.Clips("tune");
+            House.Prop("Radio", new Vector2(-1, -3), null, go => go.AddComponent<GeneralSound>().audioClip = House.Clip("tune"), 0.3f, 0.3f);
+            House.Prop("Cup", new Vector2(-2, -3), null, null, 0.3f, 0.3f);
+            Instruments kit = House.Prop("Kit", new Vector2(2, -3), null, go =>
+            {
+                Instruments k = go.AddComponent<Instruments>();
+                k.drumsNormal = House.Child("Normal", go.transform, Vector3.zero);
+                k.drumsNeck = House.Child("Neck", go.transform, Vector3.zero);
+                House.Child("NeckSprite", k.drumsNeck.transform, Vector3.zero).AddComponent<SpriteRenderer>();
+                k.sticksContainer = House.Child("Sticks", go.transform, new Vector3(-0.5f, 0, 0)).AddComponent<Container>();
+                k.particleEffect = go.AddComponent<ParticleSystem>();
+                k.newBoxSize = new Vector2(1, 1);
+            }, 2, 1).GetComponent<Instruments>();
+            kit.stickContainer = new[] { -0.6f, -0.4f }.Select(x => House.Prop("drumstick", new Vector2(2 + x, -3), kit.sticksContainer.transform, null, 0.1f, 0.5f).transform).ToArray();
+            Host.Step();
+            AudioController ac = Ac("tune");
+
+            House.Drag(new Vector2(-1, -3), new Vector2(-2.4f, 0));
+            House.Drag(new Vector2(-2.4f, 0), new Vector2(3.6f, 0));
+            Assert.Equal(1f, ac.Volume);
+            House.Drag(new Vector2(-2, -3), new Vector2(-2.4f, 0));
+            House.Drag(new Vector2(2.7f, -3), new Vector2(-3, -0.75f));
+            Assert.Same(a.RightHand.container.transform, kit.stickContainer[1].parent);
+            Assert.Equal(1f, ac.Volume);
+
+            House.Drag(new Vector2(-3, -0.75f), new Vector2(2, -3));
+            Assert.All(kit.stickContainer, t => Assert.True(t.parent == kit.sticksContainer.transform && t.GetComponent<BoxCollider2D>().enabled));
             Assert.Empty(Host.Exceptions);
         }
 
@@ -173,11 +213,14 @@ namespace Zalmera.Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        /// <summary>A glove and a trumpet given to a figure at the scene root take the pose of their hands.</summary>
+        /// <summary>A glove and a trumpet given to a figure at the scene root take the pose of their hands; over a chair the trumpet takes its right hand's seated offset.</summary>
         [Fact]
         public void GloveAndTrumpetInTheHandsOfAFreeFigure()
         {
-            House.Start(() => Boy());
+            CharController boy = null;
+            House.Start(() => boy = Boy());
+            House.Slot("Chair", new Vector2(3, 2), TagName.SittingArea, null, 5, null, 2, 2);
+            boy.RightHand.container.tag = "RightHand";
             PickController glove = House.Prop("Glove", new Vector2(-3, -3), null, go => go.AddComponent<Glove>(), 0.3f, 0.3f);
             GreenTrump trumpet = House.Prop("Trumpet", new Vector2(3, -3), null, go => go.AddComponent<GreenTrump>().particleEffects = go.AddComponent<ParticleSystem>(), 0.3f, 0.3f).GetComponent<GreenTrump>();
             Host.Step();
@@ -186,6 +229,8 @@ namespace Zalmera.Tests
             Assert.Equal(new Vector3(-1, 1, 1), glove.transform.GetChild(0).localScale);
             Assert.Equal(new Vector3(-1, 1, 1), trumpet.transform.localScale);
             Assert.True(trumpet.particleEffects.enableEmission);
+            House.Drag(Vector2.zero, new Vector2(3, 2));
+            Assert.Equal((0.089f, -0.3099f), (trumpet.transform.localPosition.x, trumpet.transform.localPosition.y));
             Assert.Empty(Host.Exceptions);
         }
     }
