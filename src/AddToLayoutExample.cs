@@ -50,7 +50,7 @@ namespace Zalmera {
 			// same index, so both lists must be at least as long.
 			for (int i = 0; i < Singleton<ParseController>.instance.Icons.Count; i++)
 			{
-				GameObject childObject = Instantiate(prefab) as GameObject;
+				GameObject childObject = Instantiate(prefab);
 				childObject.GetComponent<Image>().sprite = Singleton<ParseController>.instance.Icons[i];
 				if (Singleton<ParseController>.instance.gamesIds[i] !=  null)
 					childObject.GetComponent<UIButtonIconCrossPromo>().GameID = Singleton<ParseController>.instance.gamesIds[i];

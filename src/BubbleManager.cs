@@ -44,7 +44,7 @@ namespace Zalmera
             int given = PlayerPrefs.GetInt(GivenKey, 0);
             if (given >= Rewards.Count)
                 return;
-            GameObject gift = (GameObject)Instantiate(Gift, from.position, Quaternion.identity);
+            GameObject gift = Instantiate(Gift, from.position, Quaternion.identity);
             gift.GetComponent<WrappedGift>().original = Rewards[given];
             PlayerPrefs.SetInt(GivenKey, given + 1);
             PlayerPrefs.Save();

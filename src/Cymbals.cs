@@ -41,9 +41,8 @@ namespace Zalmera
                         {
                             c.Discard(c.transform.GetChild(0).GetComponent<PickController>());
                         }
-                        Transform t2 = c.transform;
                         sprites[1].parent = cnt.transform;
-                        sprites[2].parent = t2;
+                        sprites[2].parent = c.transform;
                         break;
                     }
                 }
@@ -58,8 +57,7 @@ namespace Zalmera
                         {
                             c.Discard(c.transform.GetChild(0).GetComponent<PickController>());
                         }
-                        Transform t1 = c.transform;
-                        sprites[1].parent = t1;
+                        sprites[1].parent = c.transform;
                         sprites[2].parent = cnt.transform;
                         break;
                     }

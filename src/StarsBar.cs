@@ -35,7 +35,7 @@ namespace Zalmera {
             // A Price of 0 or below creates no stars.
             for (int i = 0; i < itm.Price; i++)
             {
-                GameObject star = Instantiate(StarObject) as GameObject;
+                GameObject star = Instantiate(StarObject);
                 star.transform.SetParent(transform);
                 star.transform.localScale = Vector3.one;
                 stars.Add(star);

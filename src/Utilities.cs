@@ -16,14 +16,14 @@ namespace Zalmera {
         /// </summary>
         public static Vector2 MousePosition {
             get {
-                return (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                return Camera.main.ScreenToWorldPoint(Input.mousePosition);
             }
         }
         public static Vector2 MousePositionViewport
         {
             get
             {
-                return (Vector2)Camera.main.ScreenToViewportPoint(Input.mousePosition);
+                return Camera.main.ScreenToViewportPoint(Input.mousePosition);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Zalmera {
         /// Empty entries are kept, so "a,,b" gives three items, and an empty string gives one.
         /// </summary>
         public static string[] SplitStringComma(string text) {
-            return text.Split(','); ;
+            return text.Split(',');
         }
         public static List<string> SplitStringToList(string text) {
             List<string> stringsList = new List<string>();

@@ -44,7 +44,7 @@ namespace Zalmera
             }
             finally
             {
-                if (stream != null) ((IDisposable)stream).Dispose();
+                if (stream != null) stream.Dispose();
             }
         }
 
