@@ -178,7 +178,7 @@ namespace Zalmera
             }
             if (!isDummy && visibilityPrefab != null)
             {
-                visibilityObject = Instantiate(visibilityPrefab, transform.position, Quaternion.identity) as GameObject;
+                visibilityObject = Instantiate(visibilityPrefab, transform.position, Quaternion.identity);
                 visibilityObject.transform.parent = transform;
                 visibilityObject.GetComponent<Visibiliti>().OnVisibility += VisChanged;
                 visibilityObject.SetActive(true);
@@ -293,7 +293,7 @@ namespace Zalmera
             if (transform.position.y - bounds.z < 0)
             {
                 Vector2 pos = transform.position;
-                Vector2 point = (Vector2)(pc.PolyColliderObj.bounds.center - new Vector3(0, pc.PolyColliderObj.bounds.extents.y, 0));
+                Vector2 point = pc.PolyColliderObj.bounds.center - new Vector3(0, pc.PolyColliderObj.bounds.extents.y, 0);
                 pos.y = point.y;
                 LayerMask mask = 1 << LayerMask.NameToLayer("GroundColliders");
                 RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.down, 100.0f, mask);
@@ -302,11 +302,11 @@ namespace Zalmera
                     pc.SetSortingOrderTo(1011, "S_DRAG");
                 }
             }
-            // Particles held in either hand copy the figure's sorting order. ex caches the last
-            // order that was applied, so the renderers are only looked up again when the order
-            // changes.
-            if (ex != pc.MainSprite.sortingOrder){
-                ex = pc.MainSprite.sortingOrder;
+            // Particles held in either hand copy the figure's sorting order. lastSortingOrder
+            // caches the last order that was applied, so the renderers are only looked up again
+            // when the order changes.
+            if (lastSortingOrder != pc.MainSprite.sortingOrder){
+                lastSortingOrder = pc.MainSprite.sortingOrder;
                 ParticleSystemRenderer[] renderers = LeftHand.container.GetComponentsInChildren<ParticleSystemRenderer>();
                 foreach (ParticleSystemRenderer par in renderers){
                     par.sortingOrder = pc.MainSprite.sortingOrder;
@@ -318,7 +318,7 @@ namespace Zalmera
             }
         }
         LayerMask mask;
-        int ex = 0;
+        int lastSortingOrder = 0;
         void OverContainer(Container container)
         {
 
@@ -329,10 +329,10 @@ namespace Zalmera
             {
                 return;
             }
-            if (container.tagName == TagName.CharHandR || container.tagName == 0)
+            if (container.tagName == TagName.CharHandR || container.tagName == TagName.CharHandL)
             {
                 // Only babies are tilted when held: +30 degrees over a right-hand container and
-                // -30 degrees over a container with tag 0. Everything else is set upright.
+                // -30 degrees over a left-hand container. Everything else is set upright.
                 if (CharType == CharacterType.BABYBOY || CharType == CharacterType.BABAYGIRL)
                 {
                     if (container.tagName == TagName.CharHandR)
@@ -395,7 +395,7 @@ namespace Zalmera
                     if (transform.position.y - bounds.z < 0 && !pc.RigidbodyObj.isKinematic)
                     {
                         Vector2 pos = transform.position;
-                        Vector2 point = (Vector2)(pc.PolyColliderObj.bounds.center - new Vector3(0, pc.PolyColliderObj.bounds.extents.y, 0));
+                        Vector2 point = pc.PolyColliderObj.bounds.center - new Vector3(0, pc.PolyColliderObj.bounds.extents.y, 0);
                         pos.y = point.y;
                         mask = 1 << LayerMask.NameToLayer("GroundColliders");
                         RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.down, 100.0f, mask);
