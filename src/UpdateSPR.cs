@@ -14,13 +14,12 @@ public class UpdateSPR : MonoBehaviour {
 	void Start () {
         pc = GetComponent<PickController>();
         pc.OnMouseDrag += HandleMouseDrag;
-        // Despite the name, HandleMouseDown is hooked to mouse up.
-        pc.OnMouseUp += HandleMouseDown;
+        pc.OnMouseUp += HandleMouseUp;
 
         psr = GetComponentInChildren<ParticleSystemRenderer>();
 	}
 
-    void HandleMouseDown() 
+    void HandleMouseUp() 
     {
         psr.sortingOrder = transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder;
         psr.sortingLayerName = transform.GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName;
