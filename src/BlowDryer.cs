@@ -11,7 +11,7 @@ namespace Zalmera
 
             GetComponent<PickController>().OnWasAccepted += handleWasAccepted;
             GetComponent<PickController>().OnWasRemoved += handleWasRemoved;
-            GetComponent<PickController>().OnMouseDown += ONCLIK;
+            GetComponent<PickController>().OnMouseDown += handleMouseDown;
 
         }
 
@@ -40,7 +40,7 @@ namespace Zalmera
             }
         }
 
-        void ONCLIK()
+        void handleMouseDown()
         {
             transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 45));
         }

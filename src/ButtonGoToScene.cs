@@ -12,7 +12,7 @@ namespace Zalmera
         private PickController pc;
         public UnityEvent OnButtonPress;
         private float OverTimer = 0;
-        private float CharacterOverDiference = 0;
+        private float LastCharacterOverTime = 0;
 
         public Scene.Type GoToScene;
 
@@ -61,12 +61,12 @@ namespace Zalmera
         /// </summary>
         public void Over()
         {
-            if(Time.time - CharacterOverDiference > 0.5f)
+            if(Time.time - LastCharacterOverTime > 0.5f)
             {
                 OverTimer = 0f;
             }
 
-            CharacterOverDiference = Time.time;
+            LastCharacterOverTime = Time.time;
 
             OverTimer += Time.deltaTime;
 

@@ -94,9 +94,9 @@ namespace Zalmera
         public void changeDoorState(bool doorState)
         {
             isOpen = doorState;
-            foreach (Animator doo in doors)
+            foreach (Animator door in doors)
             {
-                doo.SetBool("isOpen", doorState);
+                door.SetBool("isOpen", doorState);
             }
         }
 

@@ -16,7 +16,7 @@ namespace Zalmera
 		public CharController character;
 		private Container container;
 		private ClothSetup current_outfit;
-		private OverriderSortOrder ren;
+		private OverriderSortOrder sortOrder;
 		public UnityEvent onAdd;
 		public UnityEvent onRemove;
 		public bool removeAnim = true;
@@ -27,7 +27,7 @@ namespace Zalmera
 		/// True when the wearer's type is in the outfit's compatible list. An empty list always
 		/// gives false. Needs character to be set.
 		/// </summary>
-		private bool Ok(CharController.CharacterType[] ch)
+		private bool IsCompatible(CharController.CharacterType[] ch)
 		{
 			for (int i = 0; i < ch.Length; i++)
 			{
@@ -45,7 +45,7 @@ namespace Zalmera
 			Help.FillComponent(gameObject, ref container);
 			container.OnReceivedObject += HandleContainerReceivedObject;
 			container.OnRemovedObject += HandleContainerRemovedOutfit;
-			Help.FillComponent(gameObject, ref ren);
+			Help.FillComponent(gameObject, ref sortOrder);
 
 			// An outfit already placed as the first child when the scene loads is treated as worn.
 			if (transform.childCount > 0)
@@ -54,16 +54,16 @@ namespace Zalmera
 
 				// An outfit that does not fit this wearer is folded and discarded at load, so the
 				// worn slot stays empty.
-				if (character != null && !Ok(current_outfit.compattible_character))
+				if (character != null && !IsCompatible(current_outfit.compattible_character))
 				{
-					current_outfit.FoldedSetup(ren.sortingOrder);
+					current_outfit.FoldedSetup(sortOrder.sortingOrder);
 					container.Discard(current_outfit.GetComponent<PickController>());
 					current_outfit = null;
 					return;
 				}
                 if (character != null)
                 {
-                    current_outfit.StandingSetup(ren.sortingOrder, character.CharType);
+                    current_outfit.StandingSetup(sortOrder.sortingOrder, character.CharType);
                     SetScale();
                 }
 
@@ -72,7 +72,7 @@ namespace Zalmera
 				// the outfit can be picked off it again.
 				if (GetComponent<MannequinContainer>() != null)
 				{
-					current_outfit.StandingSetup(ren.sortingOrder, CharController.CharacterType.TEENBOY);
+					current_outfit.StandingSetup(sortOrder.sortingOrder, CharController.CharacterType.TEENBOY);
 					current_outfit.GetComponent<BoxCollider2D>().enabled = true;
 					current_outfit.GetComponent<BoxCollider2D>().offset = new Vector2(0, -2);
 					current_outfit.GetComponent<BoxCollider2D>().size = new Vector2(1.5f, 4);
@@ -97,13 +97,13 @@ namespace Zalmera
 
 			if (character != null)
 			{
-				if (Ok(new_outfit.compattible_character))
+				if (IsCompatible(new_outfit.compattible_character))
 				{
 					// The previous outfit is folded and discarded before the new one replaces it,
 					// so only one outfit is worn at a time.
 					if (current_outfit != null)
 					{
-						current_outfit.FoldedSetup(ren.sortingOrder);
+						current_outfit.FoldedSetup(sortOrder.sortingOrder);
 						container.Discard(current_outfit.GetComponent<PickController>());
 						if (removeAnim)
 						{
@@ -116,14 +116,14 @@ namespace Zalmera
 					switch (character.CurrentStance)
 					{
 						case CharController.StanceTypes.STANDING:
-							current_outfit.StandingSetup(ren.sortingOrder, character.CharType);
+							current_outfit.StandingSetup(sortOrder.sortingOrder, character.CharType);
 							break;
 
 						case CharController.StanceTypes.SITTING:
-							current_outfit.SittingSetup(ren.sortingOrder, character);
+							current_outfit.SittingSetup(sortOrder.sortingOrder, character);
 							break;
 						case CharController.StanceTypes.SLEEPING:
-							current_outfit.SleepingSetup(ren.sortingOrder, character);
+							current_outfit.SleepingSetup(sortOrder.sortingOrder, character);
 							break;
 					}
 
@@ -131,7 +131,7 @@ namespace Zalmera
 				else
 				{
 					container.Discard(obj);
-					new_outfit.FoldedSetup(ren.sortingOrder);
+					new_outfit.FoldedSetup(sortOrder.sortingOrder);
 					if (removeAnim)
 					{
 						StartCoroutine(drop(obj.GetComponent<ClothSetup>()));
@@ -144,7 +144,7 @@ namespace Zalmera
 				// new one takes its place.
 				if (current_outfit != null)
 				{
-					current_outfit.FoldedSetup(ren.sortingOrder);
+					current_outfit.FoldedSetup(sortOrder.sortingOrder);
 					container.Discard(current_outfit.GetComponent<PickController>());
 					if (removeAnim)
 					{
@@ -155,13 +155,13 @@ namespace Zalmera
 				if (container.tagName != TagName.Mannequin)
                 {
 					current_outfit = new_outfit;
-					current_outfit.StandingSetup(ren.sortingOrder, CharController.CharacterType.TEENBOY);
+					current_outfit.StandingSetup(sortOrder.sortingOrder, CharController.CharacterType.TEENBOY);
 				}
 				else if (container.tagName == TagName.Mannequin)
 				{
 					// On a mannequin the outfit is set up but not stored as current_outfit, so
 					// SetScale leaves it alone.
-					new_outfit.StandingSetup(ren.sortingOrder, CharController.CharacterType.BABAYGIRL);
+					new_outfit.StandingSetup(sortOrder.sortingOrder, CharController.CharacterType.BABAYGIRL);
 				}
 			}
 			SetScale();
@@ -220,14 +220,14 @@ namespace Zalmera
 				switch (character.CurrentStance)
 				{
 					case CharController.StanceTypes.STANDING:
-						current_outfit.StandingSetup(ren.sortingOrder, character.CharType);
+						current_outfit.StandingSetup(sortOrder.sortingOrder, character.CharType);
 						break;
 
 					case CharController.StanceTypes.SITTING:
-						current_outfit.SittingSetup(ren.sortingOrder, character );
+						current_outfit.SittingSetup(sortOrder.sortingOrder, character );
 						break;
 					case CharController.StanceTypes.SLEEPING:
-						current_outfit.SleepingSetup(ren.sortingOrder, character );
+						current_outfit.SleepingSetup(sortOrder.sortingOrder, character );
 						break;
 				}
 			}

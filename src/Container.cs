@@ -93,16 +93,16 @@ namespace Zalmera
 			// Re-applies the same anchor rules as Receive to children already placed in the scene.
 			foreach (Transform child in transform) {
 				Vector3 ChildPositon = child.localPosition;
-				float ChildXLoc = 0;
+				float ChildYLoc = 0;
 
 				if (CalcFromBase)
-					ChildXLoc = -child.GetComponent<PickController>().PolyCollBasePoint;
+					ChildYLoc = -child.GetComponent<PickController>().PolyCollBasePoint;
 
 				if (goToAnchorX) //reset x poss
 					ChildPositon = new Vector3 (0, ChildPositon.y, ChildPositon.z);
 				// Y becomes minus the item's base point when CalcFromBase is set, otherwise 0.
 				if (goToAnchorY) //reset Y poss
-					ChildPositon = new Vector3 (ChildPositon.x, ChildXLoc, ChildPositon.z);            
+					ChildPositon = new Vector3 (ChildPositon.x, ChildYLoc, ChildPositon.z);            
 				if (setZtoZero) 
 					ChildPositon = new Vector3 (ChildPositon.x, ChildPositon.y, 0);
 				
@@ -160,14 +160,14 @@ namespace Zalmera
 
 			Vector3 where = pc.transform.localPosition;
 
-			float whereYx = 0;
+			float whereY = 0;
 			// For example, a base point of 0.4 gives a local Y of -0.4.
 			if (CalcFromBase)
-				whereYx = -pc.GetComponent<PickController> ().PolyCollBasePoint;
+				whereY = -pc.GetComponent<PickController> ().PolyCollBasePoint;
 			if (goToAnchorX) //reset x poss
 				where = new Vector3 (0, where.y, where.z);
 			if (goToAnchorY) //reset Y poss
-				where = new Vector3 (where.x, whereYx, where.z);
+				where = new Vector3 (where.x, whereY, where.z);
 			if (setZtoZero) 
 				where = new Vector3 (where.x, where.y, 0);
            
@@ -245,12 +245,12 @@ namespace Zalmera
 		/// </summary>
 		IEnumerator YMove (Transform obj, Vector3 to)
 		{
-            bool wastrue = false;
+            bool collWasEnabled = false;
             isAnimating = true;
             BoxCollider2D objBoxColl = obj.GetComponent<BoxCollider2D>();
             if (objBoxColl.enabled) {
                 objBoxColl.enabled = false;
-                wastrue = true;
+                collWasEnabled = true;
             }
 			Vector3 from = obj.localPosition;
 			float counter = 0.0f;
@@ -274,7 +274,7 @@ namespace Zalmera
 			}
             
 		    // Items in a CharOutfit slot keep their collider off after arriving.
-		    if(tagName != TagName.CharOutfit && wastrue == true)
+		    if(tagName != TagName.CharOutfit && collWasEnabled == true)
 		        objBoxColl.enabled = true;
 
 			if (destroyObj == true) {

@@ -34,7 +34,7 @@ namespace Zalmera
 
         public CharController chUnlock;
 
-        Sprite Ex;
+        Sprite previousSprite;
 
         void Start()
         {
@@ -71,11 +71,11 @@ namespace Zalmera
 
             i = 0f;
 
-            GameObject off = (GameObject)Instantiate(particle, DayImages[currentDay].transform.position + new Vector3(0, 0, 0.1f), Quaternion.identity);
+            GameObject effect = Instantiate(particle, DayImages[currentDay].transform.position + new Vector3(0, 0, 0.1f), Quaternion.identity);
 
-            off.GetComponent<ParticleSystem>().Play();
+            effect.GetComponent<ParticleSystem>().Play();
 
-            Destroy(off, 3f);
+            Destroy(effect, 3f);
 
             DayImages[currentDay].transform.SetAsLastSibling();
 
@@ -119,15 +119,15 @@ namespace Zalmera
             DayImages[currentDay].sprite = Day;
 
 
-            // Ex keeps yesterday's original sprite so the "Today" marker can be removed when the
-            // day moves on.
-            if (Ex != null)
+            // previousSprite keeps yesterday's original sprite so the "Today" marker can be
+            // removed when the day moves on.
+            if (previousSprite != null)
             {
                 if(currentDay > 0)
-                ThisDayImages[currentDay - 1].sprite = Ex;
+                ThisDayImages[currentDay - 1].sprite = previousSprite;
             }
 
-            Ex = ThisDayImages[currentDay].sprite;
+            previousSprite = ThisDayImages[currentDay].sprite;
 
 
             ThisDayImages[currentDay].sprite = Today;
@@ -142,7 +142,7 @@ namespace Zalmera
         {
 
             yield return null;
-            GameObject obj = (GameObject)Instantiate(Heart, DayImages[currentDay].transform.position, Quaternion.identity);
+            GameObject obj = Instantiate(Heart, DayImages[currentDay].transform.position, Quaternion.identity);
 
             obj.SetActive(true);
 
@@ -258,9 +258,9 @@ namespace Zalmera
 
         void UnlockCharacter()
         {
-            GameObject off = Instantiate<GameObject>(bubbles.Particles);
+            GameObject effect = Instantiate<GameObject>(bubbles.Particles);
             // The particle, the character and its visibility object all move to one fixed point.
-            off.transform.position = new Vector3(-204.64f, 5.24f, 0f);
+            effect.transform.position = new Vector3(-204.64f, 5.24f, 0f);
             chUnlock.transform.position = new Vector3(-204.64f, 5.24f, 0f);
             chUnlock.visibilityObject.transform.position = new Vector3(-204.64f, 5.24f, 0f);
             chUnlock.GetComponent<MenuLockItem>().SetLockState(false);

@@ -42,9 +42,9 @@ public class DeskControllerSlider : MonoBehaviour {
 		if (!isInTransition)
 		{
 			isInTransition = true;
-			foreach (DeskControllerSlider will in butts)
+			foreach (DeskControllerSlider slider in butts)
 			{
-				will.HandleMouseUp();
+				slider.HandleMouseUp();
 			}
 			isOn = !isOn;
 			StartCoroutine(YMovement());

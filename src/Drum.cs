@@ -39,9 +39,9 @@ public class Drum : MonoBehaviour
         {
             ps.transform.localPosition = new Vector3(0f, -1.5f, 0f);
 
-            var ch = GetComponent<BoxCollider2D>();
-            ch.offset = new Vector2(ch.offset.x, -1.55f);
-            ch.size = new Vector2(ch.size.x, 2.6f);
+            var box = GetComponent<BoxCollider2D>();
+            box.offset = new Vector2(box.offset.x, -1.55f);
+            box.size = new Vector2(box.size.x, 2.6f);
 
             transform.localScale = new Vector3(0.7f, 0.7f, 1f);
         }
@@ -81,9 +81,9 @@ public class Drum : MonoBehaviour
 		accepted = false;
 		stopSound();
 
-        var ch = GetComponent<BoxCollider2D>();
-        ch.offset = new Vector2(ch.offset.x, -0.74f);
-        ch.size = new Vector2(ch.size.x, 1.23f);
+        var box = GetComponent<BoxCollider2D>();
+        box.offset = new Vector2(box.offset.x, -0.74f);
+        box.size = new Vector2(box.size.x, 1.23f);
 
 	}
 

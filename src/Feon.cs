@@ -36,24 +36,24 @@ namespace Zalmera
         void HandleDrag()
         {
             float dist = 99999;
-            Transform obj = null;
+            Transform closest = null;
 
             foreach (Transform hairContainer in HairContainers)
             {
-                // Inactive slots are skipped. With no active slot, obj stays null and nothing
+                // Inactive slots are skipped. With no active slot, closest stays null and nothing
                 // happens.
                 if (Vector2.Distance(hairContainer.position, transform.position) < dist && hairContainer.gameObject.activeInHierarchy)
                 {
                     dist = Vector2.Distance(hairContainer.position, transform.position);
-                    obj = hairContainer;
+                    closest = hairContainer;
                 }
             }
 
-            if (obj != null)
+            if (closest != null)
             {
                 // The sprite flips when the target is to its right, so it always points toward the
                 // hair.
-                if (obj.position.x - transform.position.x > 0)
+                if (closest.position.x - transform.position.x > 0)
                 {
                     transform.GetChild(0).localScale = new Vector3(-1, 1, 1);
                 }

@@ -14,8 +14,8 @@ namespace Zalmera
         GameObject clone;
         public AudioClip sound;
 
-        int x;
-        int y;
+        int particleWait;
+        int soundWait;
 
 
         // Use this for initialization
@@ -29,21 +29,21 @@ namespace Zalmera
 
         void HandleDragCollHit(Container con)
         {
-            if (con.tagName == TagName.CharMouth && x == 0)
+            if (con.tagName == TagName.CharMouth && particleWait == 0)
             {
                 // The particles spawn 0.69 units above the tool, and at most once every 0.5
                 // seconds while it is dragged.
                 clone = Instantiate((Object)ps, new Vector3(transform.position.x, transform.position.y + 0.69f, transform.position.z), transform.rotation) as GameObject;
-                x = 1;
-                Invoke("Time", 0.5f);
+                particleWait = 1;
+                Invoke("EndParticleWait", 0.5f);
             }
-            if (con.tagName == TagName.CharMouth && y == 0)
+            if (con.tagName == TagName.CharMouth && soundWait == 0)
             {
                 // The sound cannot restart until the clip's full length has passed, so repeated
                 // hits never overlap it.
                 SoundManager.Instance.Play(SoundManager.SoundType.Effect, sound.name, 1, false, false, true);
-                y = 1;
-                Invoke("Time2", sound.length);
+                soundWait = 1;
+                Invoke("EndSoundWait", sound.length);
             }
      
         }
@@ -64,14 +64,14 @@ namespace Zalmera
         /// <summary>
         /// Called by name through Invoke. Renaming this method breaks the throttle.
         /// </summary>
-        void Time()
+        void EndParticleWait()
         {
-            x = 0;
+            particleWait = 0;
         }
 
-        void Time2()
+        void EndSoundWait()
         {
-            y = 0;
+            soundWait = 0;
         }
     }
 }

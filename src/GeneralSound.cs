@@ -57,11 +57,11 @@ namespace Zalmera
 
 					// Every one of these subscriptions must be undone in HandleRemoved or
 					// HandleOnDiscardItem, or a later drop adds a second handler.
-					charPC.OnMouseDrag += HandleOnCharDrageded;
+					charPC.OnMouseDrag += HandleOnCharDragged;
 					charPC.OnMouseUp += HandleOnCharUp;
 
 					charPC.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility += HandleOnVis;
-					MenuCanvas.Instance.MovedOnMenu+= HandleSlbz;
+					MenuCanvas.Instance.MovedOnMenu+= HandleMovedOnMenu;
 
 					prvCont = cont;
 					prvCont.OnDiscardObject += HandleOnDiscardItem;
@@ -73,7 +73,7 @@ namespace Zalmera
 		/// Mutes only when the character that carries the sound was moved onto the menu while
 		/// hidden or dragged.
 		/// </summary>
-		void HandleSlbz (GameObject go)
+		void HandleMovedOnMenu (GameObject go)
 		{
 			if(go ==  charPC.gameObject && wasHidden)
 			{
@@ -93,9 +93,9 @@ namespace Zalmera
 
 			if(charPC != null)
 			{
-				charPC.OnMouseDrag -= HandleOnCharDrageded;
+				charPC.OnMouseDrag -= HandleOnCharDragged;
 				charPC.OnMouseUp -= HandleOnCharUp;
-				MenuCanvas.Instance.MovedOnMenu -= HandleSlbz;
+				MenuCanvas.Instance.MovedOnMenu -= HandleMovedOnMenu;
 				charPC.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleOnVis;
 			}
 			
@@ -123,11 +123,11 @@ namespace Zalmera
 					ac.transform.SetParent(transform);
 					ac.transform.position = Vector3.zero;
 
-					charPC.OnMouseDrag -= HandleOnCharDrageded;
+					charPC.OnMouseDrag -= HandleOnCharDragged;
 					charPC.OnMouseUp -= HandleOnCharUp;
 
 					charPC.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleOnVis;
-					MenuCanvas.Instance.MovedOnMenu -= HandleSlbz;
+					MenuCanvas.Instance.MovedOnMenu -= HandleMovedOnMenu;
 					prvCont.OnDiscardObject -= HandleOnDiscardItem;
 
 					charPC = null;
@@ -146,11 +146,11 @@ namespace Zalmera
 		{
 			if(charPC!=null)
 			{
-				Invoke("SL",0.1f);
+				Invoke("ClearWasHidden",0.1f);
 			}
 		}
 
-		void SL()
+		void ClearWasHidden()
 		{
 			wasHidden = false;
 		}
@@ -159,7 +159,7 @@ namespace Zalmera
 		/// While the character is dragged, the sound follows it under this object and stays
 		/// audible.
 		/// </summary>
-		void HandleOnCharDrageded ()
+		void HandleOnCharDragged ()
 		{
 			if(charPC!=null)
 			{

@@ -11,13 +11,13 @@ namespace Zalmera
 		{
 			GetComponent<PickController>().OnWasAccepted += handleWasAccepted;
 			GetComponent<PickController>().OnWasRemoved += handleWasRemoved;
-			GetComponent<PickController>().OnMouseDown += ONCLICKED;
+			GetComponent<PickController>().OnMouseDown += handleMouseDown;
 		}
 		/// <summary>
 		/// Pressing tilts the stick to 270 degrees while it is held; acceptance then sets the final
 		/// tilt.
 		/// </summary>
-		private void ONCLICKED ()
+		private void handleMouseDown ()
 		{
 			transform.rotation = Quaternion.Euler(new Vector3(0f,0f,270f));
 		}

@@ -62,7 +62,7 @@ public class GreenTrump : MonoBehaviour
         }
     }
 
-    private void HandleNHover()
+    private void HandleNoHover()
     {
         if (wasOver)
         {
@@ -79,7 +79,7 @@ public class GreenTrump : MonoBehaviour
         container.transform.parent.GetComponent<PickController>().OnWasRemoved += HandleCharWasRemoved;
 
         container.transform.parent.GetComponent<PickController>().OnMouseDragCollHit += HandleHover;
-        container.transform.parent.GetComponent<PickController>().OnMouseDragNoCollHit += HandleNHover;
+        container.transform.parent.GetComponent<PickController>().OnMouseDragNoCollHit += HandleNoHover;
 
 		particleEffects.enableEmission = true;
 
@@ -168,7 +168,7 @@ public class GreenTrump : MonoBehaviour
         container.transform.parent.GetComponent<PickController>().OnWasRemoved -= HandleCharWasRemoved;
 
         container.transform.parent.GetComponent<PickController>().OnMouseDragCollHit -= HandleHover;
-        container.transform.parent.GetComponent<PickController>().OnMouseDragNoCollHit -= HandleNHover;
+        container.transform.parent.GetComponent<PickController>().OnMouseDragNoCollHit -= HandleNoHover;
 
 		particleEffects.enableEmission = false;
 

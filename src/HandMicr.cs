@@ -6,8 +6,8 @@ namespace Zalmera
     public class HandMicr : MonoBehaviour
     {
         private PickController onPc;
-        private AudioController ac1;
-        private AudioController ac2;
+        private AudioController maleVoice;
+        private AudioController femaleVoice;
         private GeneralSound gs;
 
         public AudioClip male;
@@ -25,10 +25,10 @@ namespace Zalmera
             onPc.OnWasRemoved += HandleWasRemoved;
             onPc.OnMouseDown += HandleMouseDown;
 
-            // Both voices are prepared up front; the first plays for teen characters and the
-            // second for everyone else.
-            ac1 = SoundManager.Instance.Init(SoundManager.SoundType.Music, male.name, 1f, true, transform, true);
-            ac2 = SoundManager.Instance.Init(SoundManager.SoundType.Music, female.name, 1f, true, transform, true);
+            // Both voices are prepared up front; the male voice plays for teen characters and the
+            // female voice for everyone else.
+            maleVoice = SoundManager.Instance.Init(SoundManager.SoundType.Music, male.name, 1f, true, transform, true);
+            femaleVoice = SoundManager.Instance.Init(SoundManager.SoundType.Music, female.name, 1f, true, transform, true);
 
         }
 
@@ -42,13 +42,13 @@ namespace Zalmera
         {
             if(cont.GetComponentInParent<CharController>() != null)
             {
-                ac1.Stop();
-                ac2.Stop();
+                maleVoice.Stop();
+                femaleVoice.Stop();
 
                 // This assumes a matching accept set charPc, and a remove without a character
                 // accept first would throw here.
                 charPc.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility -= OnVisible;
-                charPc.OnMouseDrag -= HandleOnCharDrageded;
+                charPc.OnMouseDrag -= HandleOnCharDragged;
             }
 
             if (handsCont != null)
@@ -75,16 +75,16 @@ namespace Zalmera
                 // follows it, and it unsubscribes on remove.
                 charPc = container.transform.parent.GetComponent<PickController>();
                 charPc.GetComponent<CharController>().visibilityObject.GetComponent<Visibiliti>().OnVisibility += OnVisible;
-                charPc.OnMouseDrag += HandleOnCharDrageded;
+                charPc.OnMouseDrag += HandleOnCharDragged;
 
                 if (container.GetComponentInParent<CharController>().CharType == CharController.CharacterType.TEENGIRL
                     || container.GetComponentInParent<CharController>().CharType == CharController.CharacterType.TEENBOY)
                 {
-                    ac1.Play();
+                    maleVoice.Play();
                 }
                 else
                 {
-                    ac2.Play();
+                    femaleVoice.Play();
                 }
             }
 
@@ -102,8 +102,8 @@ namespace Zalmera
             // The container reports every discard, so only this mic's own object is acted on.
             if (gameObject.GetInstanceID() == pc.gameObject.GetInstanceID())
             {
-                ac1.Stop();
-                ac2.Stop();
+                maleVoice.Stop();
+                femaleVoice.Stop();
                 transform.localScale = new Vector3(1, 1, 1);
                 transform.eulerAngles = Vector3.zero;
 
@@ -112,14 +112,14 @@ namespace Zalmera
             }
         }
 
-        void HandleOnCharDrageded()
+        void HandleOnCharDragged()
         {
             if(charPc != null)
             {
                 // Audio keeps the camera's z so the distance to the listener depends only on x and
                 // y.
-                ac1.transform.position = new Vector3(charPc.transform.position.x, charPc.transform.position.y, Camera.main.transform.position.z);
-                ac2.transform.position = new Vector3(charPc.transform.position.x, charPc.transform.position.y, Camera.main.transform.position.z);
+                maleVoice.transform.position = new Vector3(charPc.transform.position.x, charPc.transform.position.y, Camera.main.transform.position.z);
+                femaleVoice.transform.position = new Vector3(charPc.transform.position.x, charPc.transform.position.y, Camera.main.transform.position.z);
             }
         }
 
@@ -130,20 +130,20 @@ namespace Zalmera
                 if (charPc.GetComponent<CharController>().CharType == CharController.CharacterType.TEENGIRL
                 || charPc.GetComponent<CharController>().CharType == CharController.CharacterType.TEENBOY)
                 {
-                    ac1.transform.SetParent(transform);
-                    ac2.transform.SetParent(transform);
+                    maleVoice.transform.SetParent(transform);
+                    femaleVoice.transform.SetParent(transform);
                 }
                 else
                 {
-                    ac1.transform.SetParent(transform);
-                    ac2.transform.SetParent(transform);
+                    maleVoice.transform.SetParent(transform);
+                    femaleVoice.transform.SetParent(transform);
                 }
             } else
             {
                 // While the character is not visible, the audio objects are detached and stay at
                 // their last position.
-                ac1.transform.SetParent(null);
-                ac2.transform.SetParent(null);
+                maleVoice.transform.SetParent(null);
+                femaleVoice.transform.SetParent(null);
             }
         }
     }

@@ -45,11 +45,11 @@ namespace Zalmera
 
             RESULT = First + Second;
 
-            int rando = Random.Range(0, 3);
+            int rightSlot = Random.Range(0, 3);
 
             // The right answer goes to one random slot; the others are random 0 to 9 and can equal
             // it, so two or three buttons may be correct.
-            switch (rando)
+            switch (rightSlot)
             {
                 case 0:
                     A = RESULT;

@@ -30,9 +30,9 @@ namespace Zalmera
 			for(int i=0; i < shapes.Length; i++)
 			{
 				// Two shapes can pick the same destination.
-				int baf = Random.Range(0,1000)%destinations.Length;
-				Debug.Log (baf);
-				toPosition[i] = destinations[baf].position;
+				int index = Random.Range(0,1000)%destinations.Length;
+				Debug.Log (index);
+				toPosition[i] = destinations[index].position;
 
 
 			}

@@ -42,13 +42,13 @@ namespace Zalmera
 
         private int state = 0;   
         private AudioController ac;
-        private AudioController ac2;
+        private AudioController rideSound;
 
         void Start()
         {
             ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect , "backstage room - pull lever on cart");
-            ac2 = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "backstage room - cart riding loop");
-            ac2.Loop = true;
+            rideSound = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "backstage room - cart riding loop");
+            rideSound.Loop = true;
             ac.Loop = false;
 
             GetComponent<PickController>().OnMouseUp += handleOnMouseUp;
@@ -124,12 +124,12 @@ namespace Zalmera
             if (!doorOpen())
             {
                 print("intra trece 5");
-                var k = 1f;
+                var direction = 1f;
                 if(state == 1)
-                    k = -1f;
+                    direction = -1f;
                 
                 if(Trolley.transform.localPosition.x == from)
-                    nudge = StartCoroutine(ItryToGo(Trolley.transform.localPosition.x , Trolley.transform.localPosition.x + k) );
+                    nudge = StartCoroutine(ItryToGo(Trolley.transform.localPosition.x , Trolley.transform.localPosition.x + direction) );
                     
                 return;
             }
@@ -144,7 +144,7 @@ namespace Zalmera
         /// </summary>
         IEnumerator ItryToGo(float from, float to)
         {
-            ac2.Play();
+            rideSound.Play();
 
             var counter = 0f;
             Lever.transform.rotation = Quaternion.Euler(new Vector3(0 , 0 , rotation[state]));
@@ -158,7 +158,7 @@ namespace Zalmera
                 if (counter >= 1)
                 {
                     Lever.transform.rotation = Quaternion.Euler(new Vector3(0 , 0 , rotation[2]));
-                    ac2.Stop();
+                    rideSound.Stop();
                     break;
                 }
                 yield return null;
@@ -198,7 +198,7 @@ namespace Zalmera
             door1box.enabled = false;
             door2box.enabled = false;
 
-            ac2.Play();
+            rideSound.Play();
             var counter = 0f;
             Lever.transform.rotation = Quaternion.Euler(new Vector3(0 , 0 , rotation[state]));
             while(counter <= 1)
@@ -233,7 +233,7 @@ namespace Zalmera
                     // order is never filled here, so this writes its default value of 0.
                     changeDoorOrder(order[state]);
 
-                    ac2.Stop();
+                    rideSound.Stop();
                     break;
                 }
                 yield return null;

@@ -49,9 +49,9 @@ namespace Zalmera
             // The original takes this gift's place and becomes physics driven again.
             original.SetActive(true);
             original.transform.position = transform.position;
-            PickController ic = original.GetComponent<PickController>();
-            ic.RigidbodyObj.isKinematic = false;
-            ic.SetSpritesSortingOrders();
+            PickController originalPc = original.GetComponent<PickController>();
+            originalPc.RigidbodyObj.isKinematic = false;
+            originalPc.SetSpritesSortingOrders();
         }
 
         void Dragg()
