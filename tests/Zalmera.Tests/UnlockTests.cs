@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job14UnlockTests
+    public class UnlockTests
     {
         static readonly Vector2 Slot = new Vector2(-7.5f, 2.5f);
 
@@ -11,7 +11,7 @@ namespace Zalmera.Tests
         static MenuLockItem Locked(int stars)
         {
             CharController kid = null;
-            House.Start(() => kid = Job11MenuTests.Figure("Kid", new Vector2(20, 0), true));
+            House.Start(() => kid = MenuTests.Figure("Kid", new Vector2(20, 0), true));
             Host.Step(5);
             GameManager.Instance.StarsColected = stars;
             House.Menu.PressedCharacters();

@@ -5,7 +5,7 @@ using S = Zalmera.CharController.StanceTypes;
 
 namespace Zalmera.Tests
 {
-    public class Job02CharacterTests
+    public class CharacterTests
     {
         /// <summary>A figure on a chair at load sits; one dragged into a bed sleeps; one dragged onto a chair sits, and stands again off it.</summary>
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-	public class Job16ResetTests
+	public class ResetTests
 	{
 		/// <summary>The Reset button puts a moved prop back in its first slot; saved counters stay and Reset shows again; the old button stops listening.</summary>
 		[Fact]

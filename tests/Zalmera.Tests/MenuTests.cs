@@ -4,7 +4,7 @@ using S = Zalmera.CharController.StanceTypes;
 
 namespace Zalmera.Tests
 {
-    public class Job11MenuTests
+    public class MenuTests
     {
         /// <summary>A figure with a visibility object (so it starts parked in the menu), locked or free, price 3.</summary>
         internal static CharController Figure(string name, Vector2 pos, bool locked = false)

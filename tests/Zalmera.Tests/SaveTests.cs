@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-	public class Job15SaveTests
+	public class SaveTests
 	{
 		/// <summary>All six counters saved by one game are back in a new game before the gift bar and the menu show them.</summary>
 		[Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job13CalendarTests
+    public class CalendarTests
     {
         /// <summary>The calendar on the menu canvas: seven days, covers, prizes and ticks, a heart and a particle prefab.</summary>
         static DayReward Calendar()
@@ -37,7 +37,7 @@ namespace Zalmera.Tests
             p.SetActive(false);
             p.AddComponent<ParticleSystem>();
             d.particle = Host.MakePrefab(p);
-            d.Heart = Job12HeartsTests.Prefab("Heart", null);
+            d.Heart = HeartsTests.Prefab("Heart", null);
             return d;
         }
 
@@ -46,7 +46,7 @@ namespace Zalmera.Tests
         public void NewDayCalendarGivesTodaysRewardOnce()
         {
             DayReward cal = null;
-            House.Start(() => { cal = Calendar(); Job12HeartsTests.Rewards(new Vector2(3, -2)); });
+            House.Start(() => { cal = Calendar(); HeartsTests.Rewards(new Vector2(3, -2)); });
             ScreenManager.Instance.GoToScene(Scene.Type.Main);
             Host.Run(2.5f);
             Assert.True(cal.transform.localScale == Vector3.zero);

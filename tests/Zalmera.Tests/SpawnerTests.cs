@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-	public class Job09SpawnerTests
+	public class SpawnerTests
 	{
 		static PickController Prefab(string name)
 		{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-	public class Job07SoundRulesTests
+	public class SoundRulesTests
 	{
 		/// <summary>A CD held in the left hand keeps its held look; in the auditorium boom box its track plays and pauses the music, taken out it stops and the music resumes.</summary>
 		[Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job04HangerTests
+    public class HangerTests
     {
         static int Sounds(string name) => Object.FindObjectsOfType<AudioController>().Count(a => a.SoundClip?.name == name);
 

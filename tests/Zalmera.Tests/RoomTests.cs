@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-	public class Job10RoomTests
+	public class RoomTests
 	{
 		static MenuButton home, reset;
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job17CrossPromoTests
+    public class CrossPromoTests
     {
         /// <summary>Entering Main loads the listed games into the games layout, at most once in 30 seconds.</summary>
         [Fact]

@@ -4,7 +4,7 @@ using T = Zalmera.CharController.CharacterType;
 
 namespace Zalmera.Tests
 {
-    public class Job03DressTests
+    public class DressTests
     {
         static Sprite Look(ClothSetup c) => c.GetComponent<PickController>().MainSprite.sprite;
 

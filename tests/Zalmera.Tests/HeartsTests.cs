@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job12HeartsTests
+    public class HeartsTests
     {
         /// <summary>A pickable prefab (1 x 1); add puts the rest on before it becomes one.</summary>
         internal static GameObject Prefab(string name, Action<GameObject> add)

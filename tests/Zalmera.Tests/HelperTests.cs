@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job18HelperTests
+    public class HelperTests
     {
         [Fact]
         public void UtilitiesRules()

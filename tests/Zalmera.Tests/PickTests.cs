@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job01PickTests
+    public class PickTests
     {
         /// <summary>A prop dragged from slot to slot takes the order of the slot; a bare slot (a hand) leaves it its own sorting; a disabled slot takes nothing.</summary>
         [Fact]

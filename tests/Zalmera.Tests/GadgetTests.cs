@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job08GadgetTests
+    public class GadgetTests
     {
         /// <summary>A prop that only reports presses, with an Animator.</summary>
         static GameObject Fixed(string name, Vector2 at, Action<GameObject> setup, Transform parent = null, float w = 1, float h = 1)

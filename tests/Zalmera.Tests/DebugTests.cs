@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job19DebugTests
+    public class DebugTests
     {
         [Fact]
         public void ConsoleShowsAddedLines()

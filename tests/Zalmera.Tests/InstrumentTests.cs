@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job07InstrumentTests
+    public class InstrumentTests
     {
         static readonly Vector2 Left = new Vector2(-0.7f, 0), Right = new Vector2(0.7f, 0), Slot = new Vector2(0, -0.75f);
 

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace Zalmera.Tests
 {
-    public class Job06BeautyTests
+    public class BeautyTests
     {
         static readonly Vector2 Mouth = new Vector2(0.4f, 0.6f);
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Zalmera.Tests
 {
-    public class Job05FeedTests
+    public class FeedTests
     {
         static readonly Vector2 Mouth = new Vector2(0.4f, 0.6f);
 
